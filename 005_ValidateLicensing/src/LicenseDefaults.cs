@@ -1,0 +1,6 @@
+namespace ValidateLicensing
+{
+    public class LicenseDefaults
+    {
+    }
+}
