@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Windows.Threading;
 using System.Windows.Browser;
+using AttributeCollection = LANTEBEX.CRM.OrionService.AttributeCollection;
 
 
 namespace LANTEBEX.CRM
@@ -972,10 +973,10 @@ namespace LANTEBEX.CRM
                 {
                     if (entity.Attributes.ContainsKey(attr.LogicalName))
                     {
-                        rec.Properties.Add(new KeyValuePair<string, object>(attr.LogicalName, entity[attr.LogicalName]));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.LogicalName, entity[attr.LogicalName]));
                     }
                     else
-                        rec.Properties.Add(new KeyValuePair<string, object>(attr.LogicalName, null));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.LogicalName, null));
                 }
             }
 
@@ -990,7 +991,7 @@ namespace LANTEBEX.CRM
                         rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencedEntity);
                     }
                     else
-                        rec.Properties.Add(new KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
                 }
             }
 
@@ -1003,7 +1004,7 @@ namespace LANTEBEX.CRM
                         rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencedEntity);
                     }
                     else
-                        rec.Properties.Add(new KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
                 }
             }
 
@@ -1025,7 +1026,7 @@ namespace LANTEBEX.CRM
             {
                 foreach (var attr in entityMetadata.Attributes)
                 {
-                    rec.Properties.Add(new KeyValuePair<string, object>(attr.LogicalName, null));
+                    rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.LogicalName, null));
                 }
             }
 
@@ -1035,7 +1036,7 @@ namespace LANTEBEX.CRM
             {
                 foreach (var attr in entityMetadata.ManyToOneRelationships)
                 {
-                    rec.Properties.Add(new KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
+                    rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
                 }
             }
             if (AddValidation)

@@ -1,4 +1,4 @@
-namespace LANTEBEX.RibbonEditor.CRMService {
+namespace LANTEBEX.CRM.OrionService {
     using System.Runtime.Serialization;
     using System;
 
@@ -17,7 +17,7 @@ namespace LANTEBEX.RibbonEditor.CRMService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Runtime.Serialization.CollectionDataContractAttribute(Name="RelatedEntityCollection", Namespace="http://schemas.microsoft.com/xrm/2011/Contracts", ItemName="KeyValuePairOfRelationshipEntityCollectionX_PsK4FkN")]
-    public class RelatedEntityCollection : System.Collections.ObjectModel.ObservableCollection<System.Collections.Generic.KeyValuePair<LANTEBEX.RibbonEditor.CRMService.Relationship, LANTEBEX.RibbonEditor.CRMService.EntityCollection>> {
+    public class RelatedEntityCollection : System.Collections.ObjectModel.ObservableCollection<System.Collections.Generic.KeyValuePair<LANTEBEX.CRM.OrionService.Relationship, LANTEBEX.CRM.OrionService.EntityCollection>> {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -25,14 +25,14 @@ namespace LANTEBEX.RibbonEditor.CRMService {
     [System.Runtime.Serialization.DataContractAttribute(Name="Relationship", Namespace="http://schemas.microsoft.com/xrm/2011/Contracts")]
     public class Relationship : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private System.Nullable<LANTEBEX.RibbonEditor.CRMService.EntityRole> PrimaryEntityRoleField;
+        private System.Nullable<LANTEBEX.CRM.OrionService.EntityRole> PrimaryEntityRoleField;
 
         private string SchemaNameField;
 
         private System.ComponentModel.PropertyChangedEventHandler PropertyChangedField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.Nullable<LANTEBEX.RibbonEditor.CRMService.EntityRole> PrimaryEntityRole {
+        public System.Nullable<LANTEBEX.CRM.OrionService.EntityRole> PrimaryEntityRole {
             get {
                 return this.PrimaryEntityRoleField;
             }

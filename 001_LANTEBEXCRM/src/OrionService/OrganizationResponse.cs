@@ -1,4 +1,4 @@
-namespace LANTEBEX.RibbonEditor.CRMService {
+namespace LANTEBEX.CRM.OrionService {
     using System.Runtime.Serialization;
     using System;
     
