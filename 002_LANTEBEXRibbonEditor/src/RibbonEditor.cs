@@ -9,7 +9,8 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using LANTEBEX.RibbonEditor.CRMService;
+using LANTEBEX.CRM.OrionService;
+using CRMService = LANTEBEX.CRM.OrionService;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
 

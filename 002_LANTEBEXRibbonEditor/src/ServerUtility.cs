@@ -102,13 +102,6 @@ namespace LANTEBEX.RibbonEditor
             Uri myUri = HtmlPage.Document.DocumentUri;
             if (myUri.Host.IndexOf(Organization) >= 0)
             {
-
-                int intOrg = myUri.AbsoluteUri.Substring(myUri.Port, myUri.AbsoluteUri.Length).IndexOf(Organization);
-                if (intOrg == -1)
-                {
-                    return false;
-                }
-
                 int intPos = myUri.Host.IndexOf('.');
                 if (intPos > 0 && myUri.Host.Substring(0, intPos).ToLower() == Organization.ToLower())
                 {
