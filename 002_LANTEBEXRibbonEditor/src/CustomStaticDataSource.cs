@@ -12,6 +12,14 @@ namespace LANTEBEX.RibbonEditor
     {
 
         Stream _stream;
+
+        /// <summary>
+        /// Empty until SetStream gives the content.
+        /// </summary>
+        public CustomStaticDataSource()
+        {
+        }
+
         public CustomStaticDataSource(string Path)
         {
 

@@ -1,4 +1,3 @@
-using LANTEBEX.CRM.Dynamics;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -18,6 +18,7 @@ using System.IO;
 namespace SuperGridSettings.ViewModel
 {
     using LANTEBEX.CRM.OrionService;
+    using ServerUtility = SGridApp.ServerUtility;
 
       public class RibbonButtonViewModel : BaseViewModel
     {
@@ -1111,7 +1112,7 @@ namespace SuperGridSettings.ViewModel
             request.RequestName = "PublishAllXml";
         }
 
-        private void PublishRequestCompleted(object sender, LANTEBEX.RibbonEditor.CRMService.ExecuteCompletedEventArgs e)
+        private void PublishRequestCompleted(object sender, LANTEBEX.CRM.OrionService.ExecuteCompletedEventArgs e)
         {
             GetEntityDetails();
         }
