@@ -20,12 +20,19 @@ namespace LANTEBEX.Tests
         static readonly List<Exception> errors = new List<Exception>();
         static Application hooked;
 
-        protected readonly OrganizationServer Server = new OrganizationServer();
+        protected readonly OrganizationServer Server;
         protected readonly Uri Url;
+        readonly bool own;
 
-        protected CrmTest()
+        /// <param name="shared">a running server to start over from its data file; null starts a new one</param>
+        protected CrmTest(OrganizationServer shared = null)
         {
-            Server.Start();
+            own = shared == null;
+            Server = shared ?? new OrganizationServer();
+            if (own)
+                Server.Start();
+            else
+                Server.Reset();
             Url = Server.OrganizationUrl("Test");
             Hook();
             lock (errors)
@@ -94,7 +101,64 @@ namespace LANTEBEX.Tests
 
         public virtual void Dispose()
         {
-            Server.Dispose();
+            if (own)
+                Server.Dispose();
+        }
+    }
+}
+
+namespace LANTEBEX.Tests
+{
+    using System.Linq;
+    using System.Reflection;
+    using System.Windows.Controls;
+    using SilverlightHost;
+
+    /// <summary>
+    /// Starts a Silverlight app in a fresh CRM page for one test. The page, and so the server
+    /// address that each app's ServerUtility reads once, is the same for every app test; the
+    /// organization starts over from its data file. A page load in Silverlight starts a new
+    /// application, so the view model locators and the EntityContext kept in static fields are
+    /// dropped first.
+    /// </summary>
+    public abstract class AppTest : CrmTest
+    {
+        static readonly OrganizationServer page = StartPageServer();
+
+        protected Application App;
+        protected static readonly Guid UserId = Guid.NewGuid();
+
+        protected AppTest() : base(page)
+        {
+        }
+
+        static OrganizationServer StartPageServer()
+        {
+            OrganizationServer server = new OrganizationServer();
+            server.Start();
+            return server;
+        }
+
+        protected void Launch(string part)
+        {
+            SaveFileDialog.FileToPick = null;
+            MessageBox.ClearTexts();
+            foreach (ChildWindow window in ChildWindow.OpenWindows)
+                Ui(() => window.Close());
+            CrmPage.Set(Url, "lantebex_/page.html", UserId);
+            Ui(() =>
+            {
+                foreach (Type type in new[] { typeof(SuperGridSettings.ViewModel.ViewModelLocator), typeof(SuperGridSettingsDownload.ViewModel.ViewModelLocator), typeof(LANTEBEX.CRM.EntityContext) })
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => f.FieldType != typeof(List<LANTEBEX.CRM.OrionService.EntityMetadata>)))
+                        field.SetValue(null, null);
+            });
+            App = Program.Launch(part);
+            Hook();
+        }
+
+        protected static List<string> Messages()
+        {
+            return MessageBox.Texts.ToList();
         }
     }
 }

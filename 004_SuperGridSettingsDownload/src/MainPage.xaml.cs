@@ -12,6 +12,9 @@ namespace SuperGridSettingsDownload
         public MainPage()
         {
             InitializeComponent();
+            // The view model's load chain starts when the page opens, so ByteArray is ready by the
+            // first Save click.
+            DataContext = new ViewModelLocator().SuperGridSettingsDownloadViewModel;
         }        
 
         private void Savebtn_Click(object sender, RoutedEventArgs e)

@@ -28,6 +28,7 @@ namespace CrmServer
             .GetCustomAttributes<ServiceKnownTypeAttribute>().Select(a => a.Type).ToArray();
 
         readonly HttpListener listener = new HttpListener();
+        readonly string dataFile;
         Thread thread;
 
         /// <param name="port">the port on 127.0.0.1; 0 picks a free one</param>
@@ -42,8 +43,15 @@ namespace CrmServer
                 probe.Stop();
             }
             Port = port;
-            Store = new OrganizationStore(dataFile ?? System.IO.Path.Combine(AppContext.BaseDirectory, "crm-data.xml"));
+            this.dataFile = dataFile ?? System.IO.Path.Combine(AppContext.BaseDirectory, "crm-data.xml");
+            Reset();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        }
+
+        /// <summary>Starts the organization over from the data file.</summary>
+        public void Reset()
+        {
+            Store = new OrganizationStore(dataFile);
         }
 
         public int Port { get; private set; }
