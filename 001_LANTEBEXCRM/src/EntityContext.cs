@@ -888,9 +888,10 @@ namespace LANTEBEX.CRM
                         }
                         else
                         {
-                            // A cached entry is replaced so that the complete, merged metadata
-                            // wins over a partial one.
-                            entities.Remove(entities.SingleOrDefault(en => en.LogicalName == EntityName));
+                            // Cached entries (RetrieveAllEntityMetadata may have added a second
+                            // one) are replaced so that the complete, merged metadata wins over a
+                            // partial one.
+                            entities.RemoveAll(en => en.LogicalName == EntityName);
                             entities.Add(entityMetadata);
                         }
                         ((ExecuteCompletedEventArgs)e1).Result.Results.SetItem("EntityMetadata", entityMetadata);

@@ -53,22 +53,23 @@ namespace LANTEBEX.CRM
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Every set passes PropertyChanging first, even when the value has not changed. A handler
-        /// that throws leaves the record as it was; otherwise the possibly normalised value is stored
-        /// and PropertyChanged follows when the handler asked for it.
+        /// Every set passes PropertyChanging first, even when the value has not changed. Without a
+        /// handler the value is stored. A handler that throws rejects the edit; one that returns
+        /// without setting RaisePropertyChanged makes it a no-op; otherwise its possibly normalised
+        /// value is stored and PropertyChanged follows.
         /// </summary>
         internal void SetProperty(string propertyName, object value)
         {
-            bool raise = true;
             if (PropertyChanging != null)
             {
                 PropertyChangingEventArgs e = new PropertyChangingEventArgs(propertyName, properties[propertyName], value);
                 PropertyChanging(this, e);
+                if (!e.RaisePropertyChanged)
+                    return;
                 value = e.NewValue;
-                raise = e.RaisePropertyChanged;
             }
             properties.Store(propertyName, value);
-            if (raise && PropertyChanged != null)
+            if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
     }

@@ -17,6 +17,7 @@ namespace SuperGridSettings
         public AggregateSumControl()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().SGridSeetingviewModel;
         }
 
         private void OKButton_Click(object sender, RoutedEventArgs e)

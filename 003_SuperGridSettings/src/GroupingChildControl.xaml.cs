@@ -15,6 +15,7 @@ namespace SuperGridSettings
         public GroupingChildControl()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().SGridSeetingviewModel;
         }
 
         private void OKButton_Click(object sender, RoutedEventArgs e)

@@ -18,7 +18,8 @@ namespace SuperGridSettings
         public MainPage()
         {
             InitializeComponent();
-          
+            // The settings view model's load chain starts when the page opens.
+            DataContext = new ViewModelLocator().SGridSeetingviewModel;
         }
 
         /// <summary>

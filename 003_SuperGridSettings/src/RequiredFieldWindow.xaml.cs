@@ -14,6 +14,7 @@ namespace SuperGridSettings
         public RequiredFieldWindow()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().SGridSeetingviewModel;
         }
 
         /// <summary>

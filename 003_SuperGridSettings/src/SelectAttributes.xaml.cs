@@ -14,6 +14,7 @@ namespace SuperGridSettings
         public SelectAttributes()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().SGridSeetingviewModel;
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ namespace SuperGridSettings
         public ViewsWindow()
         {
             InitializeComponent();
+            DataContext = new ViewModel.ViewModelLocator().SGridSeetingviewModel;
         }
 
         private void OKButton_Click(object sender, RoutedEventArgs e)

@@ -22,10 +22,10 @@ namespace SilverlightHost
                 Console.Error.WriteLine("usage: SilverlightHost <003|004> <organization url> [file the user picks in a save dialog]");
                 return 2;
             }
-            // Silverlight reads the app's resources from its package; here they lie beside the host.
-            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             if (args.Length > 2)
                 SaveFileDialog.FileToPick = Path.GetFullPath(args[2]);
+            // Silverlight reads the app's resources from its package; here they lie beside the host.
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             Application app = Start(args[0], new Uri(args[1]), Guid.NewGuid());
             string line;
             while ((line = Console.In.ReadLine()) != null)

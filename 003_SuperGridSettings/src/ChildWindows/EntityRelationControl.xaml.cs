@@ -58,6 +58,7 @@ namespace SuperGridSettings.ChildWindows
 
             InitializeComponent();
             vm = new ViewModelLocator().SGridSeetingviewModel;
+            DataContext = vm;
 
         }
 

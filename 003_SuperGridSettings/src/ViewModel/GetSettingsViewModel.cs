@@ -893,6 +893,8 @@ namespace SuperGridSettings.ViewModel
         public void SaveRequestCompleted(AsyncCompletedEventArgs e, object ObjectState)
         {
             MessageBox.Show("Save Completed");
+            // A saved setting is no longer new, so later loads form the settings again.
+            IsNew = false;
             // Also set when the save completed with an error, because e is not examined.
             IsSaveCompleted = true;
             ShowRefresh = true;
@@ -1027,6 +1029,9 @@ namespace SuperGridSettings.ViewModel
                 EntityMetadata entity = response.Results[0].Value as EntityMetadata;
                 if (entity != null)
                 {
+                    // The entity list holds entity-level metadata only; its entry gets the
+                    // attributes of this full response, for FormSettings and the selected setting.
+                    EntityMetadata.Single(m => m.LogicalName == entity.LogicalName).Attributes = entity.Attributes;
                     // The same completion handler serves two callers. When the flag is clear the
                     // response leads to a view query; when it is set it fills the relationship
                     // lists instead.
@@ -1097,7 +1102,11 @@ namespace SuperGridSettings.ViewModel
 
         private void FilterLookUpRelations(string EntityName)
         {
-            _isGetttingRelations = true;
+            // A null name (a new setting) sends nothing, so the flag is set only when a request
+            // goes out; it is counted, as MetaData_Completed decrements every response.
+            _isGetttingRelations = EntityName != null;
+            if (_isGetttingRelations)
+                requestcount++;
             _context.RetrieveEntityMetadata(EntityName, MetaData_Completed);
         }
        

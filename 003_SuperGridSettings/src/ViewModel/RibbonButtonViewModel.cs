@@ -621,7 +621,10 @@ namespace SuperGridSettings.ViewModel
             if (LicensingEntities.Count > 0)
             {
                 IsEgp = true;
-
+                // The settings page read IsEgp before this answer; it forms its settings again.
+                var vmSG = new ViewModelLocator().SGridSeetingviewModel;
+                if (vmSG.CRMSettings != null)
+                    vmSG.FormSettings();
             }
             LoadingPanel = false;
 
