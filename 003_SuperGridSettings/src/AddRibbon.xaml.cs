@@ -23,6 +23,7 @@ namespace SuperGridSettings
         public AddRibbon()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().RibbonButtonViewModel;
            
         }
 

@@ -231,6 +231,8 @@ namespace SuperGridSettings
         /// </summary>
         private void ri_RemoveComplete(object sender, EventArgs e)
         {
+            // As on Add, the view model gets the new list, since it is what is saved.
+            ViewModelLocator viewModel = new ViewModelLocator();
 
             if (((RemoveItems)sender).EventName == "WebResource")
             {
@@ -255,6 +257,7 @@ namespace SuperGridSettings
                 // The text box is reassigned even when nothing matched. This also normalises the
                 // text to the comma-terminated form without empty entries.
                 txt_wr.Text = val;
+                viewModel.RibbonButtonViewModel.WebResource = txt_wr.Text;
             }
             if (((RemoveItems)sender).EventName == "WebResourceSG")
             {
@@ -274,6 +277,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_wr.Text = val;
+                viewModel.RibbonButtonViewModel.WebResourceSG = txtsg_wr.Text;
             }
 
             // Spelled "OnLoad" to match btn_closeol_Click, not the "Onload" tag used by the Add
@@ -296,6 +300,7 @@ namespace SuperGridSettings
                     }
                 }
                 txt_ol.Text = val;
+                viewModel.RibbonButtonViewModel.OnLoad = txt_ol.Text;
             }
 
             // Spelled "OnLoadSG" to match btnsg_closeol_Click.
@@ -317,6 +322,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_ol.Text = val;
+                viewModel.RibbonButtonViewModel.OnLoadSG = txtsg_ol.Text;
             }
 
             if (((RemoveItems)sender).EventName == "OnSave")
@@ -337,6 +343,7 @@ namespace SuperGridSettings
                     }
                 }
                 txt_os.Text = val;
+                viewModel.RibbonButtonViewModel.OnSave = txt_os.Text;
             }
             if (((RemoveItems)sender).EventName == "OnSaveSG")
             {
@@ -356,6 +363,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_os.Text = val;
+                viewModel.RibbonButtonViewModel.OnSaveSG = txtsg_os.Text;
             }
 
             if (((RemoveItems)sender).EventName == "OnSaveCompleted")
@@ -376,6 +384,7 @@ namespace SuperGridSettings
                     }
                 }
                 txt_osc.Text = val;
+                viewModel.RibbonButtonViewModel.OnSaveCompleted = txt_osc.Text;
             }
             if (((RemoveItems)sender).EventName == "OnSaveCompletedSG")
             {
@@ -395,6 +404,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_osc.Text = val;
+                viewModel.RibbonButtonViewModel.OnSaveCompletedSG = txtsg_osc.Text;
             }
 
             if (((RemoveItems)sender).EventName == "OnAddRow")
@@ -415,6 +425,7 @@ namespace SuperGridSettings
                     }
                 }
                 txt_ar.Text = val;
+                viewModel.RibbonButtonViewModel.OnAddRow = txt_ar.Text;
             }
             if (((RemoveItems)sender).EventName == "OnAddRowSG")
             {
@@ -434,6 +445,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_ar.Text = val;
+                viewModel.RibbonButtonViewModel.OnAddRowSG = txtsg_ar.Text;
             }
             // The OnChange rows share the common RemoveItems chooser, although their Add path uses
             // a separate dialog type.
@@ -455,6 +467,7 @@ namespace SuperGridSettings
                     }
                 }
                 txt_oc.Text = val;
+                viewModel.RibbonButtonViewModel.OnChange = txt_oc.Text;
             }
             if (((RemoveItems)sender).EventName == "OnChangeSG")
             {
@@ -474,6 +487,7 @@ namespace SuperGridSettings
                     }
                 }
                 txtsg_oc.Text = val;
+                viewModel.RibbonButtonViewModel.OnChangeSG = txtsg_oc.Text;
             }
         }
 

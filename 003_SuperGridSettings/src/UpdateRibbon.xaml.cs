@@ -23,6 +23,7 @@ namespace SuperGridSettings
         public UpdateRibbon()
         {
             InitializeComponent();
+            DataContext = new ViewModelLocator().RibbonButtonViewModel;
         }
     }
 }

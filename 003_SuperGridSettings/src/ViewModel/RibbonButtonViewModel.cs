@@ -621,9 +621,10 @@ namespace SuperGridSettings.ViewModel
             if (LicensingEntities.Count > 0)
             {
                 IsEgp = true;
-                // The settings page read IsEgp before this answer; it forms its settings again.
+                // When the settings page has formed its settings before this answer, it forms
+                // them again so that it reads IsEgp.
                 var vmSG = new ViewModelLocator().SGridSeetingviewModel;
-                if (vmSG.CRMSettings != null)
+                if (vmSG.DisaplaySettings != null)
                     vmSG.FormSettings();
             }
             LoadingPanel = false;
@@ -841,8 +842,8 @@ namespace SuperGridSettings.ViewModel
             }
             string custDefcmndxml = "<CommandDefinition Id=\"btnExport.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction Library=\"$webresource:lantebex_ButtonScript.js\" FunctionName=\"ShowSilverlightObject\"><CrmParameter Value=\"SelectedControl\"/>";
             string custDefcmndxml2 = "<CommandDefinition Id=\"btnExport.Grid.Query\"><EnableRules /><DisplayRules /><Actions><JavaScriptFunction FunctionName=\"togglefunction\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string custAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string outlookAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string custAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"'\" /></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string outlookAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"'\" /></EnableRules><DisplayRules><DisplayRule Id=\"SGridDisableGridbtnDR\" /></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
             string enableruledefxml = "<EnableRule Id=\"'\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"SelectedControl\" /></CustomRule></EnableRule>";
             string displayruleDefxml = "<DisplayRule Id=\"SGridDisableGridbtnDR\"><CrmClientTypeRule Type=\"Outlook\"  /><CrmClientTypeRule Type=\"Web\"  /></DisplayRule>";
 
@@ -850,8 +851,8 @@ namespace SuperGridSettings.ViewModel
             string sgcustAddActionxml = "<CustomAction Id=\"sgAddnewRowTempalte\" Location=\"Mscrm.SubGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><Button Id=\"{0}sgaddnewrowbtn\" Command=\"sgaddnewrowbtn.Grid.Command\" LabelText=\"Add Row\" Image16by16=\"$webresource:lantebex_AddNewRowBtnImg16X16\" Image32by32=\"$webresource:lantebex_AddNewRowBtnImg32X32\" ToolTipTitle=\"Add New Row\" ToolTipDescription=\"Add New Row\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
             string sgcustDefcmndxml = "<CommandDefinition Id=\"sgbtnExport.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction Library=\"$webresource:lantebex_ButtonScript.js\" FunctionName=\"ShowSilverlightObject\"><CrmParameter Value=\"SelectedControl\"/>";
             string sgcustDefcmndxml2 = "<CommandDefinition Id=\"sgbtnExport.Grid.Query\"><EnableRules /><DisplayRules /><Actions><JavaScriptFunction FunctionName=\"togglefunction\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string sgcustAddCmndrdefxml = "<CommandDefinition Id=\"sgaddnewrowbtn.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string sgoutlookAddCmndrdefxml = "<CommandDefinition Id=\"sgaddnewrowbtn.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string sgcustAddCmndrdefxml = "<CommandDefinition Id=\"sgaddnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"sgenablebtngrid\" /></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string sgoutlookAddCmndrdefxml = "<CommandDefinition Id=\"sgaddnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"sgenablebtngrid\" /></EnableRules><DisplayRules><DisplayRule Id=\"SGridsgDisableGridbtnDR\" /></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
             string sgenableruledefxml = "<EnableRule Id=\"sgenablebtngrid\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"SelectedControl\" /></CustomRule></EnableRule>";
             string sgdisplayruleDefxml = "<DisplayRule Id=\"SGridsgDisableGridbtnDR\"><CrmClientTypeRule Type=\"Outlook\"  /><CrmClientTypeRule Type=\"Web\"  /></DisplayRule>";
 
