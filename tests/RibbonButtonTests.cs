@@ -25,16 +25,6 @@ namespace LANTEBEX.Tests
             WaitUntil(() => Vm.DisaplaySettings != null && !Vm.ShowBusyIndicator && Rvm.Entities.Count > 0 && Rvm.EntitiesMetadata.Count > 0);
         }
 
-        void Click(Button button)
-        {
-            Ui(() => button.RaiseClick());
-        }
-
-        static T Shown<T>() where T : ChildWindow
-        {
-            return (T)ChildWindow.OpenWindows.Last(w => w is T);
-        }
-
         Entity Setting(string entity)
         {
             return Server.Store.Rows("lantebex_supergridsetting").SingleOrDefault(e => (string)e["lantebex_name"] == entity);
@@ -53,14 +43,9 @@ namespace LANTEBEX.Tests
         /// <summary>Adds a hook value through the panel's Add button and its picker.</summary>
         static void AddHook(SGParameters hooks, Button add, string value)
         {
-            Deployment(() => add.RaiseClick());
+            Click(add);
             ParameterCommonControl picker = Shown<ParameterCommonControl>();
-            Deployment(() => { picker.textBox1.Text = value; picker.OKButton.RaiseClick(); });
-        }
-
-        static void Deployment(Action action)
-        {
-            System.Windows.Deployment.Current.Dispatcher.Invoke(action);
+            Ui(() => { picker.textBox1.Text = value; picker.OKButton.RaiseClick(); });
         }
 
         // S8

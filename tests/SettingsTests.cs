@@ -58,20 +58,10 @@ namespace LANTEBEX.Tests
             return setting;
         }
 
-        void Execute(Button button)
-        {
-            Ui(() => button.RaiseClick());
-        }
-
         /// <summary>What a button bound to the command does when clicked.</summary>
         void Execute(System.Windows.Input.ICommand command, object parameter = null)
         {
             Ui(() => command.Execute(parameter));
-        }
-
-        static T Shown<T>() where T : ChildWindow
-        {
-            return (T)ChildWindow.OpenWindows.Last(w => w is T);
         }
 
         static void Pick(ListBox list, System.Collections.IEnumerable source, Func<object, bool> which)
@@ -179,17 +169,17 @@ namespace LANTEBEX.Tests
             Execute(Vm.OpenWindows);
             SelectAttributes nonEditable = Shown<SelectAttributes>();
             Pick(nonEditable.LstAttributes, Vm.SortedAttributes, a => Named(a, "name"));
-            Execute(nonEditable.OKButton);
+            Click(nonEditable.OKButton);
 
             Execute(Vm.OpenAttributesWindow);
             RequiredFieldWindow required = Shown<RequiredFieldWindow>();
             Pick(required.LstAttributes, Vm.SortedAttributes, a => Named(a, "websiteurl"));
-            Execute(required.OKButton);
+            Click(required.OKButton);
 
             Execute(Vm.OpenGroupCommand);
             GroupingChildControl grouping = Shown<GroupingChildControl>();
             Pick(grouping.LstGroup, Vm.GroupAttributes, a => Named(a, "industrycode"));
-            Execute(grouping.OKButton);
+            Click(grouping.OKButton);
 
             Assert.Empty(ChildWindow.OpenWindows);
             Assert.Equal("emailaddress1,name,", Saved("account", "lantebex_noneditableattributes"));
@@ -208,12 +198,12 @@ namespace LANTEBEX.Tests
             Pick(views.ViewListbox, Vm.DispalyViews, v => ((ICRMView)v).ViewID == LookupView);
             views.OKButton.CommandParameter = views.ViewListbox;
             views.OKButton.Command = Vm.viewOkCommand;
-            Execute(views.OKButton);
+            Click(views.OKButton);
 
             Execute(Vm.OpenBusinessRulesCommand);
             BusinessRulesControl rules = Shown<BusinessRulesControl>();
             Pick(rules.BusinessR, Vm.DispalyViews, r => true);
-            Execute(rules.OKButton);
+            Click(rules.OKButton);
 
             Assert.Equal(ActiveAccounts + "," + LookupView + ",", Saved("account", "lantebex_viewids"));
             Assert.Equal("account$Require email for key accounts$00000000-0000-0000-00bb-000000000001,", Stored("account")["lantebex_businessrules"]);
@@ -228,12 +218,12 @@ namespace LANTEBEX.Tests
             Execute(Vm.OpenAggregateSumCommand);
             AggregateSumControl aggregate = Shown<AggregateSumControl>();
             Pick(aggregate.LstAggreSum, Vm.AggregateAttributes, a => Named(a, "revenue"));
-            Execute(aggregate.OKButton);
+            Click(aggregate.OKButton);
             Assert.Contains("please select Either Sum or Average Option", Messages());
             Assert.True(aggregate.IsOpen);
 
             Ui(() => { aggregate.radio_avg.IsChecked = true; Vm.IsAggregateAvg = true; });
-            Execute(aggregate.OKButton);
+            Click(aggregate.OKButton);
 
             Assert.False(aggregate.IsOpen);
             Assert.Equal("revenue:avg,", Saved("account", "lantebex_aggregatesum"));
@@ -247,7 +237,7 @@ namespace LANTEBEX.Tests
 
             Execute(Vm.OpenEntityRelationShipsWindow);
             EntityRelationControl relation = Shown<EntityRelationControl>();
-            Execute(relation.OKButton);
+            Click(relation.OKButton);
             Assert.Contains("Please Select all Required Fields", Messages());
 
             Ui(() =>
@@ -263,7 +253,7 @@ namespace LANTEBEX.Tests
                 relation.FilterCombx.SelectedItem = relation.FilterCombx.ItemsSource.Cast<RelationshipMetadataBase>().Single(r => r.SchemaName == "account_primary_contact");
                 relation.allowFilerCheckBox.IsChecked = true;
             });
-            Execute(relation.OKButton);
+            Click(relation.OKButton);
 
             Assert.Equal("primarycontactid:contact.parentcustomerid:account_primary_contact:1:1,", Saved("account", "lantebex_filterlookupids"));
         }
@@ -284,12 +274,12 @@ namespace LANTEBEX.Tests
         public void RemoveTakesTheSelectedFieldsOutAndWithoutASettingAsksForOne()
         {
             Start();
-            Execute(Page.buttonr2);
+            Click(Page.buttonr2);
             Assert.Equal(new[] { "Please Select Entity" }, Messages());
 
             SuperGridSettingsCustom account = Select("account");
             Pick(Page.listBox1, account.NonEdiatableAttributesMetadata, a => true);
-            Execute(Page.button2);
+            Click(Page.button2);
 
             Assert.Empty(account.NonEdiatableAttributesMetadata);
             Assert.Equal("", Saved("account", "lantebex_noneditableattributes"));
@@ -315,12 +305,12 @@ namespace LANTEBEX.Tests
         {
             Start();
             SuperGridSettingsCustom before = Select("account");
-            Execute(Page.refreshbtn);
+            Click(Page.refreshbtn);
             Assert.Contains(before, Vm.DisaplaySettings);
 
             Ui(() => Vm.SelectedSetting.IsGridGroupable = true);
             Saved("account", "lantebex_isgroupable");
-            Execute(Page.refreshbtn);
+            Click(Page.refreshbtn);
 
             SuperGridSettingsCustom after = Vm.DisaplaySettings.Single();
             Assert.NotSame(before, after);

@@ -160,5 +160,17 @@ namespace LANTEBEX.Tests
         {
             return MessageBox.Texts.ToList();
         }
+
+        /// <summary>What a user's click on the button does.</summary>
+        protected static void Click(Button button)
+        {
+            Ui(() => button.RaiseClick());
+        }
+
+        /// <summary>The last open dialog of that type.</summary>
+        protected static T Shown<T>() where T : ChildWindow
+        {
+            return (T)ChildWindow.OpenWindows.Last(w => w is T);
+        }
     }
 }
