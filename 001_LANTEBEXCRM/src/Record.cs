@@ -88,8 +88,6 @@ namespace LANTEBEX.CRM
             this.record = record;
         }
 
-        public int Count { get { return values.Count; } }
-
         public object this[string key]
         {
             get

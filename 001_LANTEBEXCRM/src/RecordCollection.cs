@@ -18,12 +18,11 @@ namespace LANTEBEX.CRM
     public class RecordCollection : ObservableCollection<Record>, IRecordCollection
     {
         readonly EntityContext context;
-        readonly string entityName;
 
+        /// <param name="entityName">the entity of the records; the query given to LoadAsync names it</param>
         public RecordCollection(EntityContext context, string entityName)
         {
             this.context = context;
-            this.entityName = entityName;
             context.TrackCollection(this);
         }
 

@@ -316,13 +316,13 @@ namespace CrmServer
                 EntityMetadata m = Metadata(q.EntityName);
                 var conditions = q.Criteria == null || q.Criteria.Conditions == null ? new List<ConditionExpression>() : q.Criteria.Conditions.ToList();
                 var columns = q.ColumnSet == null || q.ColumnSet.AllColumns ? null : (q.ColumnSet.Columns ?? new ObservableCollection<string>()).ToList();
-                return Select(m, columns, conditions.Select(c => Tuple.Create(c.AttributeName, c.Operator == ConditionOperator.In ? "in" : "eq", (IList<object>)(c.Values ?? new ObservableCollection<object>()).ToList())).ToList());
+                return Select(m, columns, conditions.Select(c => Tuple.Create(c.AttributeName, (IList<object>)(c.Values ?? new ObservableCollection<object>()).ToList())).ToList());
             }
         }
 
         /// <summary>
-        /// FetchXML: one entity with attribute / all-attributes and and-filters of eq, ne, in,
-        /// null and not-null conditions.
+        /// FetchXML: one entity with attribute / all-attributes and and-filters of eq and in
+        /// conditions.
         /// </summary>
         EntityCollection Fetch(string fetchXml)
         {
@@ -334,32 +334,26 @@ namespace CrmServer
             var conditions = entity.Elements("filter").SelectMany(f => f.Elements("condition")).Select(c =>
             {
                 string op = (string)c.Attribute("operator");
-                if (op != "eq" && op != "ne" && op != "in" && op != "null" && op != "not-null")
+                if (op != "eq" && op != "in")
                     throw new InvalidOperationException("The condition operator " + op + " is not supported.");
                 IList<object> values = c.Attribute("value") != null ? new List<object> { (string)c.Attribute("value") } : c.Elements("value").Select(v => (object)v.Value).ToList();
-                return Tuple.Create((string)c.Attribute("attribute"), op, values);
+                return Tuple.Create((string)c.Attribute("attribute"), values);
             }).ToList();
             return Select(m, columns, conditions);
         }
 
-        EntityCollection Select(EntityMetadata m, List<string> columns, List<Tuple<string, string, IList<object>>> conditions)
+        /// <summary>
+        /// The rows for which every condition (attribute, values) holds: the stored value equals
+        /// one of the values (Equal is In with one value).
+        /// </summary>
+        EntityCollection Select(EntityMetadata m, List<string> columns, List<Tuple<string, IList<object>>> conditions)
         {
             foreach (var column in columns ?? new List<string>())
                 Attribute(m, column);
             foreach (var c in conditions)
                 Attribute(m, c.Item1);
             var found = rows[m.LogicalName].Where(row => conditions.All(c =>
-            {
-                string stored = Text(m, c.Item1, row[c.Item1]);
-                bool any = c.Item3.Any(v => Text(m, c.Item1, v) == stored);
-                switch (c.Item2)
-                {
-                    case "ne": return !any;
-                    case "null": return stored == null;
-                    case "not-null": return stored != null;
-                    default: return any;
-                }
-            }));
+                c.Item2.Any(v => Text(m, c.Item1, v) == Text(m, c.Item1, row[c.Item1]))));
             return new EntityCollection { Entities = new ObservableCollection<Entity>(found.Select(row => Copy(row, columns == null ? null : columns.Concat(new[] { PrimaryId(m) }).ToList()))) };
         }
 

@@ -45,13 +45,9 @@ namespace System.Windows.Browser
 
     public sealed class HtmlWindow : ScriptObject
     {
-        // For the host: runs the script instead of writing it to standard error.
-        public Func<string, object> EvalHandler { get; set; }
-
+        // No script engine: the script (an error report, say) is written to standard error.
         public object Eval(string code)
         {
-            Func<string, object> handler = EvalHandler;
-            if (handler != null) return handler(code);
             Console.Error.WriteLine("HtmlPage.Window.Eval: " + code);
             return null;
         }
@@ -65,9 +61,9 @@ namespace System.Windows.Browser
 
     public static class HtmlPage
     {
-        public static HtmlWindow Window { get; set; } = new HtmlWindow();
+        public static HtmlWindow Window { get; private set; } = new HtmlWindow();
 
-        public static HtmlDocument Document { get; set; } = new HtmlDocument();
+        public static HtmlDocument Document { get; private set; } = new HtmlDocument();
 
         // For the host and tests: a fresh, empty page.
         public static void Reset()

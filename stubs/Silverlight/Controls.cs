@@ -6,9 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.IO;
-using System.Linq;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
@@ -18,22 +16,6 @@ namespace System.Windows.Controls
 
     public class SelectionChangedEventArgs : RoutedEventArgs
     {
-        public SelectionChangedEventArgs(IList removedItems, IList addedItems)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList AddedItems { get; private set; }
-
-        public IList RemovedItems { get; private set; }
-    }
-
-    public enum SelectionMode
-    {
-        Single = 0,
-        Multiple = 1,
-        Extended = 2,
     }
 
     public class Control : FrameworkElement
@@ -43,21 +25,14 @@ namespace System.Windows.Controls
 
     public class ContentControl : Control
     {
-        public object Content { get; set; }
     }
 
     public class UserControl : Control
-    {
-        public UIElement Content { get; set; }
-    }
-
-    public sealed class UIElementCollection : Collection<UIElement>
     {
     }
 
     public abstract class Panel : FrameworkElement
     {
-        public UIElementCollection Children { get; } = new UIElementCollection();
     }
 
     public class Grid : Panel
@@ -79,8 +54,6 @@ namespace System.Windows.Controls
     public class TextBox : Control
     {
         public string Text { get; set; } = "";
-
-        public bool IsReadOnly { get; set; }
     }
 
     public class Button : ButtonBase
@@ -93,8 +66,6 @@ namespace System.Windows.Controls
 
     public class RadioButton : ToggleButton
     {
-        public string GroupName { get; set; }
-
         // A click checks a radio button; it never unchecks it.
         protected override void OnToggle()
         {
@@ -102,148 +73,22 @@ namespace System.Windows.Controls
         }
     }
 
-    // The items of an ItemsControl: added to by code, or a read-only copy of ItemsSource.
+    // The items that code adds to an ItemsControl.
     public sealed class ItemCollection : Collection<object>
     {
-        private bool fromSource;
-
-        internal ItemCollection()
-        {
-        }
-
-        internal void Refresh(IEnumerable source)
-        {
-            fromSource = source != null;
-            Items.Clear();
-            if (source != null)
-            {
-                foreach (object item in source) Items.Add(item);
-            }
-        }
-
-        protected override void InsertItem(int index, object item)
-        {
-            CheckWritable();
-            base.InsertItem(index, item);
-        }
-
-        protected override void SetItem(int index, object item)
-        {
-            CheckWritable();
-            base.SetItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            CheckWritable();
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            CheckWritable();
-            base.ClearItems();
-        }
-
-        private void CheckWritable()
-        {
-            if (fromSource) throw new InvalidOperationException("Operation not supported while ItemsSource is in use.");
-        }
     }
 
     public class ItemsControl : Control
     {
-        private IEnumerable itemsSource;
-
         public ItemCollection Items { get; } = new ItemCollection();
 
-        public string DisplayMemberPath { get; set; }
-
-        // Items follows ItemsSource (and its later changes when it notifies them).
-        public IEnumerable ItemsSource
-        {
-            get { return itemsSource; }
-            set
-            {
-                if (value != null && itemsSource == null && Items.Count > 0)
-                    throw new InvalidOperationException("Items collection must be empty before using ItemsSource.");
-                if (itemsSource is INotifyCollectionChanged before) before.CollectionChanged -= OnSourceChanged;
-                itemsSource = value;
-                if (value is INotifyCollectionChanged now) now.CollectionChanged += OnSourceChanged;
-                Items.Refresh(value);
-                OnItemsSourceItemsChanged();
-            }
-        }
-
-        private void OnSourceChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            Items.Refresh(itemsSource);
-            OnItemsSourceItemsChanged();
-        }
-
-        internal virtual void OnItemsSourceItemsChanged()
-        {
-        }
+        public IEnumerable ItemsSource { get; set; }
     }
 
     public class ListBox : Selector
     {
-        private readonly ObservableCollection<object> selectedItems = new ObservableCollection<object>();
-        private List<object> lastSelected = new List<object>();
-        private bool syncing;
-
-        public ListBox()
-        {
-            selectedItems.CollectionChanged += OnSelectedItemsChanged;
-        }
-
-        // Adding to or removing from SelectedItems selects or deselects, as a user's multi-select
-        // does: SelectedItem follows (the first selected) and SelectionChanged is raised.
-        public IList SelectedItems
-        {
-            get { return selectedItems; }
-        }
-
-        public SelectionMode SelectionMode { get; set; }
-
-        internal override void ChangeSelectedItem(object value)
-        {
-            syncing = true;
-            try
-            {
-                selectedItems.Clear();
-                if (value != null) selectedItems.Add(value);
-            }
-            finally
-            {
-                syncing = false;
-            }
-            StoreSelectedItem(value);
-            RaiseSelectionDiff();
-        }
-
-        private void OnSelectedItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            if (syncing) return;
-            StoreSelectedItem(selectedItems.Count > 0 ? selectedItems[0] : null);
-            RaiseSelectionDiff();
-        }
-
-        private void RaiseSelectionDiff()
-        {
-            List<object> now = selectedItems.ToList();
-            object[] removed = lastSelected.Where(i => !now.Contains(i)).ToArray();
-            object[] added = now.Where(i => !lastSelected.Contains(i)).ToArray();
-            lastSelected = now;
-            if (removed.Length > 0 || added.Length > 0) RaiseSelectionChanged(removed, added);
-        }
-
-        internal override void OnItemsSourceItemsChanged()
-        {
-            object[] gone = selectedItems.Where(i => !Items.Contains(i)).ToArray();
-            foreach (object item in gone) selectedItems.Remove(item);
-            base.OnItemsSourceItemsChanged();
-        }
+        // The items a user's multi-select has chosen.
+        public IList SelectedItems { get; } = new List<object>();
     }
 
     public class ComboBox : Selector
@@ -262,8 +107,6 @@ namespace System.Windows.Controls
         {
             get { lock (openWindows) return openWindows.ToArray(); }
         }
-
-        public object Title { get; set; }
 
         public bool IsOpen { get; private set; }
 
@@ -347,7 +190,7 @@ namespace System.Windows.Controls.Primitives
 
         protected virtual void OnClick()
         {
-            Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            Click?.Invoke(this, new RoutedEventArgs());
             ICommand command = Command;
             if (command != null && command.CanExecute(CommandParameter)) command.Execute(CommandParameter);
         }
@@ -359,9 +202,7 @@ namespace System.Windows.Controls.Primitives
 
         public event RoutedEventHandler Checked;
 
-        public event RoutedEventHandler Unchecked;
-
-        // Setting a new value raises Checked (true) or Unchecked (false).
+        // Setting true raises Checked.
         public bool? IsChecked
         {
             get { return isChecked; }
@@ -369,8 +210,7 @@ namespace System.Windows.Controls.Primitives
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                if (value == true) Checked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-                else if (value == false) Unchecked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                if (value == true) Checked?.Invoke(this, new RoutedEventArgs());
             }
         }
 
@@ -399,32 +239,9 @@ namespace System.Windows.Controls.Primitives
             set
             {
                 if (Equals(selectedItem, value)) return;
-                ChangeSelectedItem(value);
+                selectedItem = value;
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
             }
-        }
-
-        internal virtual void ChangeSelectedItem(object value)
-        {
-            object old = selectedItem;
-            selectedItem = value;
-            RaiseSelectionChanged(old == null ? new object[0] : new[] { old }, value == null ? new object[0] : new[] { value });
-        }
-
-        internal void StoreSelectedItem(object value)
-        {
-            selectedItem = value;
-        }
-
-        internal void RaiseSelectionChanged(IList removed, IList added)
-        {
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, added) { OriginalSource = this });
-        }
-
-        // A new ItemsSource (or a change in it) drops a selected item that is no longer there.
-        internal override void OnItemsSourceItemsChanged()
-        {
-            base.OnItemsSourceItemsChanged();
-            if (selectedItem != null && !Items.Contains(selectedItem)) SelectedItem = null;
         }
     }
 }

@@ -4,7 +4,6 @@
 // AsyncOperationManager completions started there come back there, one at a time, as in Silverlight.
 using System;
 using System.Collections.Concurrent;
-using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 
@@ -39,13 +38,6 @@ namespace System.Windows.Threading
         {
             if (a == null) throw new ArgumentNullException(nameof(a));
             queue.Add(a);
-            return new DispatcherOperation();
-        }
-
-        public DispatcherOperation BeginInvoke(Delegate d, params object[] args)
-        {
-            if (d == null) throw new ArgumentNullException(nameof(d));
-            queue.Add(() => d.DynamicInvoke(args));
             return new DispatcherOperation();
         }
 
@@ -96,7 +88,6 @@ namespace System.Windows.Threading
         // written to standard error.
         private static void Report(Exception ex)
         {
-            if (ex is TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
             bool handled = false;
             Application app = Application.Current;
             if (app != null)

@@ -18,7 +18,6 @@ namespace System.Windows
 
     public class RoutedEventArgs : EventArgs
     {
-        public object OriginalSource { get; set; }
     }
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
@@ -80,11 +79,6 @@ namespace System.Windows
         {
             get { return Deployment.MainDispatcher; }
         }
-
-        public bool CheckAccess()
-        {
-            return Dispatcher.CheckAccess();
-        }
     }
 
     public sealed class Deployment : DependencyObject
@@ -116,7 +110,6 @@ namespace System.Windows
 
     public abstract class UIElement : DependencyObject
     {
-        public Visibility Visibility { get; set; }
     }
 
     public abstract class FrameworkElement : UIElement
@@ -124,27 +117,16 @@ namespace System.Windows
         public object DataContext { get; set; }
 
         public string Name { get; set; }
-
-        public double Width { get; set; } = double.NaN;
-
-        public double Height { get; set; } = double.NaN;
     }
 
     public enum MessageBoxResult
     {
-        None = 0,
         OK = 1,
-        Cancel = 2,
-        Yes = 6,
-        No = 7,
     }
 
     public static class MessageBox
     {
         private static readonly List<string> texts = new List<string>();
-
-        // Raised with each text shown, on the thread that showed it.
-        public static event Action<string> Shown;
 
         // Every text shown so far, oldest first (a copy).
         public static string[] Texts
@@ -163,7 +145,6 @@ namespace System.Windows
             string text = messageText ?? "";
             lock (texts) texts.Add(text);
             Console.Out.WriteLine(text.Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' '));
-            Shown?.Invoke(text);
             return MessageBoxResult.OK;
         }
     }

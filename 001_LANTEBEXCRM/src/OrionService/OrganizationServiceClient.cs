@@ -87,15 +87,6 @@ namespace LANTEBEX.CRM.OrionService {
             collection.Add(new System.Collections.Generic.KeyValuePair<string, object>(key, value));
         }
         
-        public static bool ContainsKey(this ParameterCollection collection, string key) {
-            foreach (System.Collections.Generic.KeyValuePair<string, object> pair in collection) {
-                if ((pair.Key == key)) {
-                    return true;
-                }
-            }
-            return false;
-        }
-        
         /// <summary>
         /// Returns the value stored under the key, or null when there is none.
         /// </summary>
