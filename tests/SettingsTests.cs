@@ -132,18 +132,32 @@ namespace LANTEBEX.Tests
 
         // S3
         [Fact]
-        public void ANewSettingIsCreatedOnSave()
+        public void ANewSettingIsCreatedOnSaveWithWhatWasPickedOnIt()
         {
             Start();
 
             Execute(Vm.NewCommand);
             Assert.True(Vm.IsNew);
             Ui(() => Vm.SelectedSetting.EntityMetadata = Vm.SortedEntities.Single(e => e.LogicalName == "contact"));
-            Execute(Vm.SaveCommand);
+            WaitUntil(() => Vm.SelectedSetting.EntityMetadata.Attributes != null);
 
-            WaitUntil(() => Messages().Contains("Save Completed"));
-            Assert.NotNull(Stored("contact"));
+            Execute(Vm.OpenAttributesWindow);
+            RequiredFieldWindow required = Shown<RequiredFieldWindow>();
+            Pick(required.LstAttributes, Vm.SortedAttributes, a => Named(a, "lastname"));
+            Click(required.OKButton);
+
+            Execute(Vm.OpenViewsWindow);
+            WaitUntil(() => ChildWindow.OpenWindows.Any(w => w is ViewsWindow));
+            ViewsWindow views = Shown<ViewsWindow>();
+            Pick(views.ViewListbox, Vm.DispalyViews, v => ((ICRMView)v).ViewName == "Active Contacts");
+            views.OKButton.CommandParameter = views.ViewListbox;
+            views.OKButton.Command = Vm.viewOkCommand;
+            Click(views.OKButton);
+
+            Assert.Equal("lastname,", Saved("contact", "lantebex_requiredfields"));
+            Assert.Equal("00000000-0000-0000-00aa-000010002001,", Stored("contact")["lantebex_viewids"]);
             Assert.Contains(Vm.SelectedSetting, Vm.DisaplaySettings);
+            Assert.Equal("contact", Vm.SelectedSetting.EntityName);
             Assert.False(Vm.IsNew);
         }
 

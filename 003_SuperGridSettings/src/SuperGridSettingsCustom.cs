@@ -520,13 +520,15 @@ namespace SuperGridSettings
             set
             {                
                 _entityMetadata = value;
-                // Only a non-null value writes its LogicalName into lantebex_name. Assigning null
-                // leaves the previous name in Record.
+                // Only a non-null value writes its LogicalName into lantebex_name and EntityName.
+                // Assigning null leaves the previous name in Record.
                 if (EntityMetadata != null)
                 {
                     Record["lantebex_name"] = EntityMetadata.LogicalName;                    
+                    EntityName = EntityMetadata.LogicalName;
                 }
                 NotifyPropertyChanged("NonEdiatableAttributes");
+                NotifyPropertyChanged("EntityMetadata");
             }
         }
 

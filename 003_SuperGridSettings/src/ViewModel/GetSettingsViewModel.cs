@@ -390,7 +390,7 @@ namespace SuperGridSettings.ViewModel
                         for (var k = 0; k < CRMSettings.Count; k++)
                         {
                             
-                            if (CRMSettings[k].Properties["lantebex_name"] == SelectedSetting.EntityName)
+                            if ((string)CRMSettings[k].Properties["lantebex_name"] == SelectedSetting.EntityName)
                             {
                                 if (CRMSettings[k].Properties["lantebex_aggregatesum"] != null)
                                 {
@@ -835,9 +835,23 @@ namespace SuperGridSettings.ViewModel
         {
             // The new record is not added to the context until SaveOperation runs.
             SelectedSetting = new SuperGridSettingsCustom(Context.GetNewRecord("lantebex_supergridsetting", false));
-            // Only this handler is attached for a new setting. Other picks on it do not update the
-            // record fields.
-            SelectedSetting.NonEdiatableAttributesMetadata.CollectionChanged += new NotifyCollectionChangedEventHandler(NonEdiatableAttributesMetadata_CollectionChanged);
+            // The same write-back handlers as FormSettings attaches to a stored setting, so every
+            // pick on the new setting updates its record fields.
+            SuperGridSettingsCustom setting = SelectedSetting;
+            setting.NonEdiatableAttributesMetadata.CollectionChanged += new NotifyCollectionChangedEventHandler(NonEdiatableAttributesMetadata_CollectionChanged);
+            setting.RequiredFieldAttributeMetadata.CollectionChanged += new NotifyCollectionChangedEventHandler(RequiredFieldAttributeMetadata_CollectionChanged);
+            setting.ViewsList.CollectionChanged += new NotifyCollectionChangedEventHandler(ViewsList_CollectionChanged);
+            setting.RelationsList.CollectionChanged += new NotifyCollectionChangedEventHandler(RelationsList_CollectionChanged);
+            setting.AggregateSumAttributeMetadata.CollectionChanged += new NotifyCollectionChangedEventHandler(AggregateSumAttributeMetadata_CollectionChanged);
+            setting.GroupAttributeMetadata.CollectionChanged += new NotifyCollectionChangedEventHandler(GroupAttributeMetadata_CollectionChanged);
+            setting.EntityBusinessRulesList.CollectionChanged += new NotifyCollectionChangedEventHandler(BusinessRules_collectionChanged);
+            // Choosing the new setting's entity fetches that entity's full metadata (attributes and
+            // relations), as selecting a stored setting does.
+            setting.PropertyChanged += (s, a) =>
+            {
+                if (a.PropertyName == "EntityMetadata" && setting.EntityMetadata != null)
+                    FilterLookUpRelations(setting.EntityName);
+            };
             IsNew = true;
         }
         /// <summary>
