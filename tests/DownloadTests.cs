@@ -33,6 +33,7 @@ namespace LANTEBEX.Tests
         {
             foreach (Entity seeded in Server.Store.Rows("lantebex_supergridsetting"))
                 Server.Store.Delete("lantebex_supergridsetting", seeded.Id);
+            SeedSetting("lead", false, false);
             SeedSetting("account", true, false);
             SeedSetting("contact", false, true);
 
@@ -42,11 +43,12 @@ namespace LANTEBEX.Tests
             using (ZipArchive zip = new ZipArchive(new MemoryStream(Model.ByteArray)))
             {
                 XDocument customizations = XDocument.Load(zip.GetEntry("customizations.xml").Open());
-                Assert.Equal(new[] { "account", "contact" }, customizations.Descendants("Entity").Select(e => (string)e.Element("Name")).OrderBy(n => n));
+                Assert.Equal(new[] { "account", "contact", "lead" }, customizations.Descendants("Entity").Select(e => (string)e.Element("Name")).OrderBy(n => n));
                 var buttons = customizations.Descendants("CommandUIDefinition").SelectMany(c => c.Elements()).Select(b => (string)b.Attribute("Id")).ToList();
                 Assert.Contains("accountsupergridbtn", buttons);
                 Assert.Contains("contactsgsupergridbtn", buttons);
                 Assert.DoesNotContain("contactsupergridbtn", buttons);
+                Assert.DoesNotContain(buttons, b => b.StartsWith("lead"));
             }
             Assert.True(Model.ShowDataSettingCompletedIndicatort);
         }

@@ -27,8 +27,8 @@ namespace SuperGridSettingsDownload
             sfd.Filter = "Zip Files|*.zip|All Files|*.*";
             sfd.FilterIndex = 1;
             sfd.DefaultExt = "zip";
-            // ShowDialog returns false or null when the user cancels; then nothing is written, yet
-            // the indicators below still switch to completed.
+            // ShowDialog returns false or null when the user cancels; then nothing is written and
+            // the completed indicator stays off.
             if (sfd.ShowDialog() == true){
                using (FileStream fs = (System.IO.FileStream)sfd.OpenFile())
                 {
@@ -36,10 +36,10 @@ namespace SuperGridSettingsDownload
                     // call.
                     fs.Write(Viewmodellocator.SuperGridSettingsDownloadViewModel.ByteArray, 0, Viewmodellocator.SuperGridSettingsDownloadViewModel.ByteArray.Length);
                 }
+                Viewmodellocator.SuperGridSettingsDownloadViewModel.ShowDataSettingCompletedIndicatort = true;
             }            
-            // Both flags are reset here whether or not a file was saved.
+            // The busy flag is reset here whether or not a file was saved.
             Viewmodellocator.SuperGridSettingsDownloadViewModel.ShowBusyIndicator = false;
-            Viewmodellocator.SuperGridSettingsDownloadViewModel.ShowDataSettingCompletedIndicatort = true;
         }
     }
 }

@@ -354,10 +354,9 @@ namespace SuperGridSettingsDownload.ViewModel
                 // iRecLength, because the result does not change in between.
                 for (int i = 0; i < ((EntityCollection)((ExecuteCompletedEventArgs)e).Result.Results[0].Value).Entities.Count; i++)
                 {
-                    // New lists are created only when the previous record added something, since
-                    // those lists are now owned by the previous EntityRibbon. When nothing was
-                    // added, the empty lists are reused.
-                    if (childNodes.Count() > 0)
+                    // Each record after the first gets new lists, since the previous lists are now
+                    // owned by the previous EntityRibbon, even when they stayed empty.
+                    if (i > 0)
                     {
                         childNodes = new List<XElement>();
                         childNodesCommand = new List<XElement>();
