@@ -26,8 +26,8 @@ namespace LANTEBEX.Tests
                 LogicalName = name,
                 Maingrid = maingrid,
                 CustomAction = new List<XElement> { X("<CustomAction Id=\"ProjectTemplateExport\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><Button Id=\"{0}supergridbtn\" Command=\"btnExport.Grid.Command\" /></CommandUIDefinition></CustomAction>") },
-                CommandDefinition = new List<XElement> { X("<CommandDefinition Id=\"btnExport.Grid.Command\"><EnableRules><EnableRule Id=\"'\" /></EnableRules><DisplayRules /><Actions /></CommandDefinition>") },
-                EnableRule = new List<XElement> { X("<EnableRule Id=\"'\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\" /></EnableRule>") },
+                CommandDefinition = new List<XElement> { X("<CommandDefinition Id=\"btnExport.Grid.Command\"><EnableRules><EnableRule Id=\"enablebtngrid\" /></EnableRules><DisplayRules /><Actions /></CommandDefinition>") },
+                EnableRule = new List<XElement> { X("<EnableRule Id=\"enablebtngrid\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\" /></EnableRule>") },
                 DisplayRule = new List<XElement> { X("<DisplayRule Id=\"SGridDisableGridbtnDR\"><CrmClientTypeRule Type=\"Web\" /></DisplayRule>") }
             };
         }
@@ -75,7 +75,7 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "contactsupergridbtn" }, Actions(customizations, "contact"));
             XElement diff = customizations.Descendants("Entity").Single(e => (string)e.Element("Name") == "contact").Element("RibbonDiffXml");
             Assert.Equal("btnExport.Grid.Command", (string)diff.Element("CommandDefinitions").Element("CommandDefinition").Attribute("Id"));
-            Assert.Equal("'", (string)diff.Element("RuleDefinitions").Element("EnableRules").Element("EnableRule").Attribute("Id"));
+            Assert.Equal("enablebtngrid", (string)diff.Element("RuleDefinitions").Element("EnableRules").Element("EnableRule").Attribute("Id"));
             Assert.Equal("SGridDisableGridbtnDR", (string)diff.Element("RuleDefinitions").Element("DisplayRules").Element("DisplayRule").Attribute("Id"));
         }
 
@@ -124,7 +124,7 @@ namespace LANTEBEX.Tests
                 X("<CustomAction Id=\"Unrelated\"><Button Id=\"{0}other\" /></CustomAction>")
             };
             XElement[] commands = { X("<CommandDefinition Id=\"btnExport.Grid.Command\" />"), X("<CommandDefinition Id=\"sgbtnExport.Grid.Command\" />") };
-            XElement[] enable = { X("<EnableRule Id=\"'\" />"), X("<EnableRule Id=\"sgenablebtngrid\" />") };
+            XElement[] enable = { X("<EnableRule Id=\"enablebtngrid\" />"), X("<EnableRule Id=\"sgenablebtngrid\" />") };
 
             ExecuteCompletedEventArgs reply = Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
                 new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, new XElement[0],
@@ -137,6 +137,8 @@ namespace LANTEBEX.Tests
             XElement contact = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "contact");
             Assert.Equal(new[] { "sgbtnExport.Grid.Command" }, contact.Descendants("CommandDefinition").Select(c => (string)c.Attribute("Id")));
             Assert.Equal(new[] { "sgenablebtngrid" }, contact.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
+            XElement account = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "account");
+            Assert.Equal(new[] { "enablebtngrid" }, account.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
         }
 
         // R4: an online (IFD) page, whose host starts with the organization name

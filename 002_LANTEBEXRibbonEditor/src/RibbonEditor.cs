@@ -576,7 +576,7 @@ namespace LANTEBEX.RibbonEditor
                                     if (Maingrid[customactcount])
                                     {
 
-                                        if (valueenable == "'")
+                                        if (valueenable == "enablebtngrid")
                                         {
                                             var en = enablerule as XElement;
                                             enru.AddFirst(en);

@@ -842,9 +842,9 @@ namespace SuperGridSettings.ViewModel
             }
             string custDefcmndxml = "<CommandDefinition Id=\"btnExport.Grid.Command\"><EnableRules></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction Library=\"$webresource:lantebex_ButtonScript.js\" FunctionName=\"ShowSilverlightObject\"><CrmParameter Value=\"SelectedControl\"/>";
             string custDefcmndxml2 = "<CommandDefinition Id=\"btnExport.Grid.Query\"><EnableRules /><DisplayRules /><Actions><JavaScriptFunction FunctionName=\"togglefunction\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string custAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"'\" /></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string outlookAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"'\" /></EnableRules><DisplayRules><DisplayRule Id=\"SGridDisableGridbtnDR\" /></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
-            string enableruledefxml = "<EnableRule Id=\"'\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"SelectedControl\" /></CustomRule></EnableRule>";
+            string custAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"enablebtngrid\" /></EnableRules><DisplayRules></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string outlookAddCmndrdefxml = "<CommandDefinition Id=\"addnewrowbtn.Grid.Command\"><EnableRules><EnableRule Id=\"enablebtngrid\" /></EnableRules><DisplayRules><DisplayRule Id=\"SGridDisableGridbtnDR\" /></DisplayRules><Actions><JavaScriptFunction FunctionName=\"AddNewRow\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"CommandProperties\" /><CrmParameter Value=\"SelectedControl\" /></JavaScriptFunction></Actions></CommandDefinition>";
+            string enableruledefxml = "<EnableRule Id=\"enablebtngrid\"><CustomRule Default=\"false\" FunctionName=\"EnableAddRowBtn\" Library=\"$webresource:lantebex_ButtonScript.js\"><CrmParameter Value=\"SelectedControl\" /></CustomRule></EnableRule>";
             string displayruleDefxml = "<DisplayRule Id=\"SGridDisableGridbtnDR\"><CrmClientTypeRule Type=\"Outlook\"  /><CrmClientTypeRule Type=\"Web\"  /></DisplayRule>";
 
             string sgcustActionxml = "<CustomAction Id=\"sgProjectTemplateExport\" Location=\"Mscrm.SubGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><ToggleButton Id=\"{0}sgsupergridbtn\" Command=\"sgbtnExport.Grid.Command\" QueryCommand=\"sgbtnExport.Grid.Query\" LabelText=\"Super Grid\" Image16by16=\"$webresource:lantebex_SupergridBtnImg16X16\" Image32by32=\"$webresource:lantebex_SupergridBtnImg32X32\" ToolTipTitle=\"Show Super Grid\" ToolTipDescription=\"Show Super Grid\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
@@ -1598,8 +1598,8 @@ namespace SuperGridSettings.ViewModel
                 enableRulesE = ruleDefinitionsE.Element("EnableRules");
             }
 
-            // The main-grid rule is looked up here by the Id "enablebtngrid", while the generated
-            // main-grid rule string carries the Id "'".
+            // The main-grid rule is looked up by the Id "enablebtngrid", as generated in
+            // exportSolutionRequestCompleted.
             XElement enableRuleE = enableRulesE.Elements("EnableRule").FirstOrDefault(cutAct => cutAct.Attribute("Id").Value == "enablebtngrid");
             XElement sgenableRuleE = enableRulesE.Elements("EnableRule").FirstOrDefault(cutAct => cutAct.Attribute("Id").Value == "sgenablebtngrid");
 
@@ -1696,8 +1696,8 @@ namespace SuperGridSettings.ViewModel
 
         /// <summary>
         /// Removes the generated enable rules using the same either-flag-false condition as
-        /// setCustomActionsElement. The main-grid rule is matched by the Id "'", as generated in
-        /// exportSolutionRequestCompleted.
+        /// setCustomActionsElement. The main-grid rule is matched by the Id "enablebtngrid", as
+        /// generated in exportSolutionRequestCompleted.
         /// </summary>
         private XElement setRuleDefinitionsElement(XElement ribbon)
         {
@@ -1708,7 +1708,7 @@ namespace SuperGridSettings.ViewModel
                 XElement enableRulesE = ruleDefinitionsE.Element("EnableRules");
                 if (enableRulesE != null)
                 {
-                    XElement enableRuleE = enableRulesE.Elements("EnableRule").FirstOrDefault(cutAct => cutAct.Attribute("Id").Value == "'");
+                    XElement enableRuleE = enableRulesE.Elements("EnableRule").FirstOrDefault(cutAct => cutAct.Attribute("Id").Value == "enablebtngrid");
                     XElement enableruleSGE = enableRulesE.Elements("EnableRule").FirstOrDefault(cutAct => cutAct.Attribute("Id").Value == "sgenablebtngrid");
                     if (IsAddMainGrid == false || IsUpdateMainGrid == false)
                     {
