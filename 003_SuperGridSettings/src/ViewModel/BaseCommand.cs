@@ -27,7 +27,7 @@ namespace SuperGridSettings.ViewModel
         {
             if (this._canExecute != null)
             {
-                this._canExecute(parameter);
+                return this._canExecute(parameter);
             }
             return true;
         }
