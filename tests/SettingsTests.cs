@@ -344,5 +344,19 @@ namespace LANTEBEX.Tests
             WaitUntil(() => Ribbon.IsEgp && Vm.IsEGPro);
             Assert.False(Vm.IsEnableNew);
         }
+
+        // S4: the filter lookup names shown for a setting
+        [Fact]
+        public void AFilterLookupWhoseFieldIsNotInTheMetadataShowsNoName()
+        {
+            Start();
+            Select("account");
+            var names = new SuperGridSettings.Converters.FilterLookupDiaplyNameConverter();
+            FilterLookup known = new FilterLookup { EntityName = "account", AttributeName = "primarycontactid" };
+            FilterLookup gone = new FilterLookup { EntityName = "account", AttributeName = "lantebex_removedlookup" };
+
+            Assert.Equal("", Ui(() => names.Convert(gone, typeof(string), null, null)));
+            Assert.Equal("Primary Contact,", Ui(() => names.Convert(new System.Collections.ObjectModel.ObservableCollection<FilterLookup> { known, gone }, typeof(string), null, null)));
+        }
     }
 }

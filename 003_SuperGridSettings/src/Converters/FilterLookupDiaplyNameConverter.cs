@@ -9,8 +9,9 @@ namespace SuperGridSettings.Converters
 {
     /// <summary>
     /// A collection gives the display names of each lookup's attribute joined by ",", with a
-    /// trailing comma. A single FilterLookup gives its own display name. Missing metadata or no
-    /// attributes gives an empty string.
+    /// trailing comma. A single FilterLookup gives its own display name. Missing metadata, no
+    /// attributes, or a lookup attribute that is not in the metadata or has no label gives an
+    /// empty string (in a collection, that lookup is left out).
     /// </summary>
     public class FilterLookupDiaplyNameConverter : IValueConverter
     {
@@ -29,7 +30,8 @@ namespace SuperGridSettings.Converters
                       // SingleOrDefault throws when more than one attribute shares the logical
                       // name.
                       AttributeMetadata AtributeMetadt=   metadata.Attributes.SingleOrDefault(at=>at.LogicalName ==FilterLookup.AttributeName);
-                      attributeName += AtributeMetadt.DisplayName.UserLocalizedLabel.Label+",";
+                      if (AtributeMetadt != null && AtributeMetadt.DisplayName != null && AtributeMetadt.DisplayName.UserLocalizedLabel != null)
+                          attributeName += AtributeMetadt.DisplayName.UserLocalizedLabel.Label+",";
                 }
                 }
                 return attributeName;
@@ -42,7 +44,8 @@ namespace SuperGridSettings.Converters
                if (metadata != null && metadata.Attributes.Count > 0)
                 {
                       AttributeMetadata AtributeMetadt=   metadata.Attributes.SingleOrDefault(at=>at.LogicalName==FilterLookup.AttributeName);
-                      attributeName += AtributeMetadt.DisplayName.UserLocalizedLabel.Label;
+                      if (AtributeMetadt != null && AtributeMetadt.DisplayName != null && AtributeMetadt.DisplayName.UserLocalizedLabel != null)
+                          attributeName += AtributeMetadt.DisplayName.UserLocalizedLabel.Label;
                        return attributeName;
                 }
                else
