@@ -154,5 +154,27 @@ namespace LANTEBEX.Tests
             Click(hooks.btn_closear);
             Assert.Equal(new[] { "no items to remove" }, Messages());
         }
+
+        [Fact]
+        public void HookPickersKeepTheirOkAndAnIncompleteOnChangeStaysOpen()
+        {
+            Start();
+            SGParameters hooks = Page.addRibbon.sGParameters1;
+
+            Click(hooks.btn_os);
+            ParameterCommonControl picker = Shown<ParameterCommonControl>();
+            Ui(() => { picker.textBox1.Text = "onSave"; picker.OKButton.RaiseClick(); });
+            Assert.Equal(true, picker.DialogResult);
+
+            Click(hooks.btn_oc);
+            ParameterOnChangeControl onChange = Shown<ParameterOnChangeControl>();
+            Ui(() => { onChange.textBox1.Text = "name"; onChange.OKButton.RaiseClick(); });
+            Assert.Equal(new[] { "Enter Both Values." }, Messages());
+            Assert.True(onChange.IsOpen);
+
+            Ui(() => { onChange.textBox2.Text = "nameChanged"; onChange.OKButton.RaiseClick(); });
+            Assert.Equal(true, onChange.DialogResult);
+            Assert.Equal("name:nameChanged,", Rvm.OnChange);
+        }
     }
 }

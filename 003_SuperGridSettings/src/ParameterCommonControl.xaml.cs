@@ -60,9 +60,13 @@ namespace SuperGridSettings
             this.DialogResult = false;
         }
 
+        /// <summary>
+        /// A window closed without OK or Cancel counts as a cancel; a result already given stays.
+        /// </summary>
         private void ChildWindow_Closed(object sender, EventArgs e)
         {
-            this.DialogResult = false; 
+            if (this.DialogResult == null)
+                this.DialogResult = false;
         }
 
         public event EventHandler OKButtonClicked;

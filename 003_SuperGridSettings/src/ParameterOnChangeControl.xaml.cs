@@ -43,7 +43,7 @@ namespace SuperGridSettings
             {
                 // Both boxes must be non-empty, and the value is then stored as "first:second":
                 // "name" and "value" give "name:value". If either box is empty, OnChange keeps its
-                // earlier value and no event is raised.
+                // earlier value, no event is raised and the window stays open to be completed.
                 if ((textBox1.Text != null && textBox1.Text != string.Empty) && (textBox2.Text != null && textBox2.Text != string.Empty))
                 {
                     OnChange = textBox1.Text + ":" + textBox2.Text;
@@ -51,7 +51,10 @@ namespace SuperGridSettings
 
                 }
                 else
+                {
                     MessageBox.Show("Enter Both Values.");
+                    return;
+                }
             }
             this.DialogResult = true;
         }
@@ -61,9 +64,13 @@ namespace SuperGridSettings
             this.DialogResult = false;
         }
 
+        /// <summary>
+        /// A window closed without OK or Cancel counts as a cancel; a result already given stays.
+        /// </summary>
         private void ChildWindow_Closed(object sender, EventArgs e)
         {
-            this.DialogResult = false; 
+            if (this.DialogResult == null)
+                this.DialogResult = false;
         }
 
         public event EventHandler OKButtonClicked;
