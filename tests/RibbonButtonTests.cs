@@ -95,6 +95,33 @@ namespace LANTEBEX.Tests
             Assert.Null(Server.Store.Customizations("SGRibbonSolution"));
         }
 
+        [Fact]
+        public void PanelsOpenedAgainReloadTheSettingsOncePerCompletion()
+        {
+            Start();
+            int reloads = 0;
+            Ui(() => Vm.PropertyChanged += (s, e) => { if (e.PropertyName == "CRMSettings") reloads++; });
+
+            Ui(() => Vm.SelectedSetting = Vm.DisaplaySettings.Single());
+            Click(Page.btn_update);
+            Click(Page.btn_update);
+            Ui(() => { Rvm.IsUpdateSubGrid = true; Rvm.AddSolutionCommand.Execute(null); });
+            WaitUntil(() => !Vm.Updateribbon && Vm.DisaplaySettings.Single().Subgrid);
+            Assert.Equal(1, Ui(() => reloads));
+
+            Click(Page.addbtn);
+            Ui(() => Rvm.CancelButtonCommand.Execute(null));
+            Click(Page.addbtn);
+            Ui(() =>
+            {
+                Rvm.SelectedEntity = Rvm.Entities.Single(e => e.LogicalName == "contact");
+                Rvm.IsAddMainGrid = true;
+                Rvm.AddSolutionCommand.Execute(null);
+            });
+            WaitUntil(() => !Vm.ButtonVisible && Vm.DisaplaySettings.Any(s => s.EntityName == "contact"));
+            Assert.Equal(2, Ui(() => reloads));
+        }
+
         // S9
         [Fact]
         public void UpdatingTheSelectedSettingSavesItAndImportsTheRibbonAgain()

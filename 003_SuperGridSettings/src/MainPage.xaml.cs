@@ -212,15 +212,19 @@ namespace SuperGridSettings
             rvm.OnSaveCompletedSG = "";
             rvm.OnChangeSG = "";
             rvm.OnAddRowSG = "";
+            // One handler per open panel: a second Add click does not attach it twice.
+            rvm.Addcomplete -= new EventHandler(rvm_Addcomplete);
             rvm.Addcomplete += new EventHandler(rvm_Addcomplete);
 
         }
         /// <summary>
         /// A sender whose text is "cancel" marks an abandoned add. Both paths hide the add panel,
-        /// and only a completed add reloads the settings.
+        /// and only a completed add reloads the settings. The handler is detached with the panel,
+        /// so later completions do not reach it until the panel is opened again.
         /// </summary>
         void rvm_Addcomplete(object sender, EventArgs e)
         {
+            new ViewModelLocator().RibbonButtonViewModel.Addcomplete -= new EventHandler(rvm_Addcomplete);
             if (sender.ToString() == "cancel")
             {
                 var viewmodel = new ViewModelLocator().SGridSeetingviewModel;
@@ -266,6 +270,7 @@ namespace SuperGridSettings
                 rvm.OnChangeSG = vm.SelectedSetting.OnChangeSG;
                 rvm.OnAddRowSG = vm.SelectedSetting.OnAddRowSG;
 
+                rvm.Updatecomplete -= new EventHandler(rvm_Updatecomplete);
                 rvm.Updatecomplete += new EventHandler(rvm_Updatecomplete);
 
             }
@@ -278,9 +283,11 @@ namespace SuperGridSettings
         /// <summary>
         /// Uses the same "cancel" convention as rvm_Addcomplete. After a completed update, the edit
         /// fields are cleared and the setting's grid flags are reset before the settings reload.
+        /// As with the add panel, the handler is detached when the panel closes.
         /// </summary>
         void rvm_Updatecomplete(object sender, EventArgs e)
         {
+            new ViewModelLocator().RibbonButtonViewModel.Updatecomplete -= new EventHandler(rvm_Updatecomplete);
             if (sender.ToString() == "cancel")
             {
                 var viewmodel = new ViewModelLocator().SGridSeetingviewModel;
