@@ -1152,9 +1152,8 @@ namespace SuperGridSettings.ViewModel
                     lantebexEntityDetails.Properties["lantebex_maingrid"] = true;
                 if (IsAddSubGrid == true)
                     lantebexEntityDetails.Properties["lantebex_subgrid"] = true;
-                // Both disable flags map onto the single stored lantebex_disableaddnewrow field,
-                // so either being set stores true.
-                if (DisableNewRowUpdate == true || DisableNewRowCreate == true)
+                // The add panel's flag is stored, as the ribbon is built from it.
+                if (DisableNewRowCreate == true)
                     lantebexEntityDetails.Properties["lantebex_disableaddnewrow"] = true;
                 else
                     lantebexEntityDetails.Properties["lantebex_disableaddnewrow"] = false;
@@ -1216,7 +1215,7 @@ namespace SuperGridSettings.ViewModel
                             else
                                 dbr.Properties["lantebex_subgrid"] = false;
 
-                            if (DisableNewRowUpdate == true || DisableNewRowCreate == true)
+                            if (DisableNewRowUpdate == true)
                                 dbr.Properties["lantebex_disableaddnewrow"] = true;
                             else
                                 dbr.Properties["lantebex_disableaddnewrow"] = false;
