@@ -95,6 +95,33 @@ namespace LANTEBEX.Tests
             Assert.Null(Server.Store.Customizations("SGRibbonSolution"));
         }
 
+        [Fact]
+        public void PanelsOpenedAgainReloadTheSettingsOncePerCompletion()
+        {
+            Start();
+            int reloads = 0;
+            Ui(() => Vm.PropertyChanged += (s, e) => { if (e.PropertyName == "CRMSettings") reloads++; });
+
+            Ui(() => Vm.SelectedSetting = Vm.DisaplaySettings.Single());
+            Click(Page.btn_update);
+            Click(Page.btn_update);
+            Ui(() => { Rvm.IsUpdateSubGrid = true; Rvm.AddSolutionCommand.Execute(null); });
+            WaitUntil(() => !Vm.Updateribbon && Vm.DisaplaySettings.Single().Subgrid);
+            Assert.Equal(1, Ui(() => reloads));
+
+            Click(Page.addbtn);
+            Ui(() => Rvm.CancelButtonCommand.Execute(null));
+            Click(Page.addbtn);
+            Ui(() =>
+            {
+                Rvm.SelectedEntity = Rvm.Entities.Single(e => e.LogicalName == "contact");
+                Rvm.IsAddMainGrid = true;
+                Rvm.AddSolutionCommand.Execute(null);
+            });
+            WaitUntil(() => !Vm.ButtonVisible && Vm.DisaplaySettings.Any(s => s.EntityName == "contact"));
+            Assert.Equal(2, Ui(() => reloads));
+        }
+
         // S9
         [Fact]
         public void UpdatingTheSelectedSettingSavesItAndImportsTheRibbonAgain()
@@ -153,6 +180,28 @@ namespace LANTEBEX.Tests
 
             Click(hooks.btn_closear);
             Assert.Equal(new[] { "no items to remove" }, Messages());
+        }
+
+        [Fact]
+        public void HookPickersKeepTheirOkAndAnIncompleteOnChangeStaysOpen()
+        {
+            Start();
+            SGParameters hooks = Page.addRibbon.sGParameters1;
+
+            Click(hooks.btn_os);
+            ParameterCommonControl picker = Shown<ParameterCommonControl>();
+            Ui(() => { picker.textBox1.Text = "onSave"; picker.OKButton.RaiseClick(); });
+            Assert.Equal(true, picker.DialogResult);
+
+            Click(hooks.btn_oc);
+            ParameterOnChangeControl onChange = Shown<ParameterOnChangeControl>();
+            Ui(() => { onChange.textBox1.Text = "name"; onChange.OKButton.RaiseClick(); });
+            Assert.Equal(new[] { "Enter Both Values." }, Messages());
+            Assert.True(onChange.IsOpen);
+
+            Ui(() => { onChange.textBox2.Text = "nameChanged"; onChange.OKButton.RaiseClick(); });
+            Assert.Equal(true, onChange.DialogResult);
+            Assert.Equal("name:nameChanged,", Rvm.OnChange);
         }
     }
 }
