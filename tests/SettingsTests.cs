@@ -173,6 +173,26 @@ namespace LANTEBEX.Tests
             Assert.True(Vm.ShowRefresh);
         }
 
+        // S3, S6: another user has deleted the setting on the server meanwhile
+        [Fact]
+        public void ASaveOrDeleteTheServerRejectsIsShownAsAFailure()
+        {
+            Start();
+            SuperGridSettingsCustom account = Select("account");
+            Server.Store.Delete("lantebex_supergridsetting", account.Record.Id);
+
+            Ui(() => account.IsAutoSave = true);
+            Execute(Vm.SaveCommand);
+            WaitUntil(() => Messages().Count(m => m.Contains("Does Not Exist")) == 1);
+            Execute(Vm.DeleteCommand, account);
+            WaitUntil(() => Messages().Count(m => m.Contains("Does Not Exist")) == 2);
+
+            Assert.DoesNotContain("Save Completed", Messages());
+            Assert.DoesNotContain("Setting Deleted....", Messages());
+            Assert.False(Vm.IsSaveCompleted);
+            Assert.Contains(account, Vm.DisaplaySettings);
+        }
+
         // S4
         [Fact]
         public void TheAttributeDialogsWriteTheirFields()

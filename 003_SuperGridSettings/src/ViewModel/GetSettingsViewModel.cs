@@ -864,11 +864,21 @@ namespace SuperGridSettings.ViewModel
             SelectedSetting = param as SuperGridSettingsCustom;
             if (SelectedSetting != null)
             {
+                SuperGridSettingsCustom setting = SelectedSetting;
+                int index = DisaplaySettings.IndexOf(setting);
                 Context.DeleteRecord(SelectedSetting.Record);
-                // Removed from the list right away, before the server confirms the delete.
+                // Removed from the list right away, before the server confirms the delete; a
+                // delete the server rejects puts it back and shows the server's message.
                 DisaplaySettings.Remove(SelectedSetting);
                 Context.SaveChanges((args) =>
                 {
+                    AsyncCompletedEventArgs reply = args.Keys.FirstOrDefault(a => ((RecordDescriptor)args[a]).Record == setting.Record);
+                    if (reply != null && reply.Error != null)
+                    {
+                        DisaplaySettings.Insert(index, setting);
+                        MessageBox.Show(reply.Error.Message);
+                        return;
+                    }
                     MessageBox.Show("Setting Deleted....");
                 });
                 
@@ -906,10 +916,15 @@ namespace SuperGridSettings.ViewModel
         /// <param name="ObjectState"></param>
         public void SaveRequestCompleted(AsyncCompletedEventArgs e, object ObjectState)
         {
+            // A rejected save shows the server's message and leaves the flags as they were.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             MessageBox.Show("Save Completed");
             // A saved setting is no longer new, so later loads form the settings again.
             IsNew = false;
-            // Also set when the save completed with an error, because e is not examined.
             IsSaveCompleted = true;
             ShowRefresh = true;
 
