@@ -1268,7 +1268,7 @@ namespace SuperGridSettings.ViewModel
         public void businessRulescollection_LoadCompleted(object sender, EventArgs e)
         {
             RecordCollection coll = sender as RecordCollection;
-            coll.LoadCompleted -= Viewcollection_LoadCompleted;
+            coll.LoadCompleted -= businessRulescollection_LoadCompleted;
             for (var i = 0; i < coll.Count; i++)
             {
                 // Records whose createdby text is "SYSTEM" are excluded.
@@ -1282,7 +1282,10 @@ namespace SuperGridSettings.ViewModel
 
                     };
 
-                    AllBusinessRules.Add(bRuleView);
+                    // Rules are de-duplicated by ID, because every later view load that brings
+                    // the count back to zero loads them again.
+                    if (AllBusinessRules.Count(r => r.ViewID == bRuleView.ViewID) == 0)
+                        AllBusinessRules.Add(bRuleView);
                 }
             }
             // Business rules are the last step before settings are formed.
