@@ -485,7 +485,7 @@ namespace SuperGridSettings
             set
             {                               
                 _record = value;
-                NotifyPropertyChanged("NonEdiatableAttributes");
+                NotifyPropertyChanged("Record");
             }
         }
 
