@@ -125,9 +125,10 @@ namespace LANTEBEX.Tests
             };
             XElement[] commands = { X("<CommandDefinition Id=\"btnExport.Grid.Command\" />"), X("<CommandDefinition Id=\"sgbtnExport.Grid.Command\" />") };
             XElement[] enable = { X("<EnableRule Id=\"'\" />"), X("<EnableRule Id=\"sgenablebtngrid\" />") };
+            XElement[] display = { X("<DisplayRule Id=\"SGridDisableGridbtnDR\" />") };
 
             ExecuteCompletedEventArgs reply = Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
-                new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, new XElement[0],
+                new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, display,
                 new[] { true, false }, new[] { false, true }, (s, e) => done(e), Url));
 
             Assert.Null(reply.Error);
@@ -137,6 +138,28 @@ namespace LANTEBEX.Tests
             XElement contact = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "contact");
             Assert.Equal(new[] { "sgbtnExport.Grid.Command" }, contact.Descendants("CommandDefinition").Select(c => (string)c.Attribute("Id")));
             Assert.Equal(new[] { "sgenablebtngrid" }, contact.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
+            XElement account = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "account");
+            Assert.Equal(new[] { "SGridDisableGridbtnDR" }, account.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
+            Assert.Empty(contact.Descendants("DisplayRule"));
+        }
+
+        // R1, R2, R3: an entity met again after another one keeps its ribbon in its own Entity
+        [Fact]
+        public void AnEntityListedAgainGetsItsRibbonInItsOwnEntity()
+        {
+            List<EntityRibbon> ribbons = new List<EntityRibbon> { Ribbon("account"), Ribbon("contact"), Ribbon("account") };
+            XDocument exported = Entry(new RibbonEditor.RibbonEditor().Export("SGRibbonSolution", ribbons, Url, false), "customizations.xml");
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(exported, "contact"));
+            Assert.Equal(new[] { "accountsupergridbtn", "accountsupergridbtn" }, Actions(exported, "account"));
+
+            Assert.Null(Import(new List<EntityRibbon> { Ribbon("account"), Ribbon("contact"), Ribbon("account") }).Error);
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(Server.Store.Customizations("SGRibbonSolution"), "contact"));
+
+            XElement[] actions = { X("<CustomAction Id=\"ProjectTemplateExport\"><Button Id=\"{0}supergridbtn\" /></CustomAction>") };
+            Assert.Null(Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
+                new[] { "account", "contact", "account" }, new[] { "account", "contact", "account" }, actions, new XElement[0], new XElement[0], new XElement[0],
+                new[] { true, true, true }, new[] { false, false, false }, (s, e) => done(e), Url)).Error);
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(Server.Store.Customizations("SGRibbonSolution"), "contact"));
         }
 
         // R4: an online (IFD) page, whose host starts with the organization name

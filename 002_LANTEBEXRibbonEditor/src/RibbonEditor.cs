@@ -298,14 +298,12 @@ namespace LANTEBEX.RibbonEditor
                         var enti = entities.Descendants("Entity").FirstOrDefault(obj => obj.Element("Name").Value.ToLower() == entityRibbon.EntityName);
                         if (enti == null)
                         {
-                            // New entities go first, so the lookup below finds this entity's empty
-                            // RibbonDiffXml.
+                            // New entities go first, so the first Entity is the one just added.
                             entities.AddFirst(XElement.Parse(string.Format("<Entity><Name LocalizedName=\"{0}\" OriginalName=\"{0}\">{0}</Name><ObjectTypeCode>1</ObjectTypeCode><RibbonDiffXml></RibbonDiffXml></Entity>", entityRibbon.EntityName)));
+                            enti = entities.Element("Entity");
                         }
 
-                        // Takes the first RibbonDiffXml under Entities in document order, not
-                        // necessarily the one under enti.
-                        var ribbondifferences = entities.Descendants("RibbonDiffXml").FirstOrDefault();
+                        var ribbondifferences = enti.Descendants("RibbonDiffXml").FirstOrDefault();
 
                         #region Rules
 
@@ -508,9 +506,10 @@ namespace LANTEBEX.RibbonEditor
                         if (enti == null)
                         {
                             entities.AddFirst(XElement.Parse(string.Format("<Entity><Name LocalizedName=\"{0}\" OriginalName=\"{0}\">{0}</Name><ObjectTypeCode>1</ObjectTypeCode><RibbonDiffXml></RibbonDiffXml></Entity>", entityname)));
+                            enti = entities.Element("Entity");
                         }
 
-                        var ribbondifferences = entities.Descendants("RibbonDiffXml").FirstOrDefault();
+                        var ribbondifferences = enti.Descendants("RibbonDiffXml").FirstOrDefault();
 
                         #region Rules
 
@@ -537,11 +536,9 @@ namespace LANTEBEX.RibbonEditor
                                 foreach (var displayrule in DisplayRule)
                                 {
                                     var valuedisply = displayrule.Attribute("Id").Value;
-                                    // When both flags are set, a rule matching both checks is
-                                    // added twice.
                                     if (Maingrid[customactcount])
                                     {
-                                        if (valuedisply == "sgdisregbutton")
+                                        if (valuedisply == "SGridDisableGridbtnDR")
                                         {
                                             var di = displayrule as XElement;
                                             disru.AddFirst(di);
@@ -765,9 +762,10 @@ namespace LANTEBEX.RibbonEditor
                         if (enti == null)
                         {
                             entities.AddFirst(XElement.Parse(string.Format("<Entity><Name LocalizedName=\"{0}\" OriginalName=\"{0}\">{0}</Name><ObjectTypeCode>1</ObjectTypeCode><RibbonDiffXml></RibbonDiffXml></Entity>", entityRibbon.EntityName)));
+                            enti = entities.Element("Entity");
                         }
 
-                        var ribbondifferences = entities.Descendants("RibbonDiffXml").FirstOrDefault();
+                        var ribbondifferences = enti.Descendants("RibbonDiffXml").FirstOrDefault();
 
                         #region Rules
 
