@@ -178,6 +178,12 @@ namespace LANTEBEX.Tests
             RibbonEditor.ServerUtility.OpenCrmPage("1", record);
             Assert.StartsWith(Server.BaseUrl + "/contoso/main.aspx?etc=1&", opened);
             Assert.Contains("%257b" + record + "%257d", opened);
+
+            // A page whose user id is empty (read as the static constructor reads it), then one without Xrm
+            ((System.Windows.Browser.ScriptObject)System.Windows.Browser.HtmlPage.Window.Invoke("GetGlobalContext")).SetFunction("getUserId", a => "");
+            Assert.Equal(Guid.Empty, typeof(RibbonEditor.ServerUtility).GetMethod("GetUserId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+            System.Windows.Browser.HtmlPage.Window.SetProperty("Xrm", null);
+            Assert.Null(RibbonEditor.ServerUtility.GetCrmFormElement("name"));
         }
     }
 }

@@ -158,12 +158,12 @@ namespace LANTEBEX.RibbonEditor
                 ScriptObject page = (ScriptObject)xrmvalues.GetProperty("Page");
                 ScriptObject context = (ScriptObject)page.GetProperty("context");
                 string userID = (string)context.Invoke("getUserId");
-                // With Xrm present, an empty user id falls through to the fixed id below.
+                // With Xrm present, an empty user id falls through to Guid.Empty below.
                 if (!string.IsNullOrEmpty(userID))
                     return new Guid(userID);
             }
 
-            return new Guid("2CE179DB-BE82-E011-8D19-000C29B04F73");
+            return Guid.Empty;
 
 
 
@@ -178,7 +178,7 @@ namespace LANTEBEX.RibbonEditor
             if (!string.IsNullOrEmpty(ServiceUrl))
             {
                 ScriptObject xrmvalues = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
-                ScriptObject page = (ScriptObject)xrmvalues.GetProperty("Page");
+                ScriptObject page = xrmvalues == null ? null : (ScriptObject)xrmvalues.GetProperty("Page");
                 if (page != null)
                 {
                     ScriptObject Element = (ScriptObject)page.Invoke("getAttribute", ElementName);
