@@ -88,5 +88,17 @@ namespace LANTEBEX.Tests
             WaitUntil(() => Model.ShowAlertMessagIndicatort);
             Assert.Null(Model.ByteArray);
         }
+
+        // The page's ServerUtility: a page whose user id is empty (read as the static constructor
+        // reads it) gives no fixed user; a page without Xrm has no form element
+        [Fact]
+        public void AnEmptyUserIdGivesNoUserAndAPageWithoutXrmNoFormElement()
+        {
+            SilverlightHost.CrmPage.Set(Url, "lantebex_/page.html", UserId);
+            ((System.Windows.Browser.ScriptObject)System.Windows.Browser.HtmlPage.Window.Invoke("GetGlobalContext")).SetFunction("getUserId", a => "");
+            Assert.Equal(Guid.Empty, typeof(SuperGridSettingsDownload.ServerUtility).GetMethod("GetUserId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+            System.Windows.Browser.HtmlPage.Window.SetProperty("Xrm", null);
+            Assert.Null(SuperGridSettingsDownload.ServerUtility.GetCrmFormElement("lantebex_name"));
+        }
     }
 }

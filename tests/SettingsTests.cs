@@ -344,5 +344,17 @@ namespace LANTEBEX.Tests
             WaitUntil(() => Ribbon.IsEgp && Vm.IsEGPro);
             Assert.False(Vm.IsEnableNew);
         }
+
+        // The page's ServerUtility: a page whose user id is empty (read as the static constructor
+        // reads it) gives no fixed user; a page without Xrm has no form element
+        [Fact]
+        public void AnEmptyUserIdGivesNoUserAndAPageWithoutXrmNoFormElement()
+        {
+            SilverlightHost.CrmPage.Set(Url, "lantebex_/page.html", UserId);
+            ((System.Windows.Browser.ScriptObject)System.Windows.Browser.HtmlPage.Window.Invoke("GetGlobalContext")).SetFunction("getUserId", a => "");
+            Assert.Equal(Guid.Empty, typeof(SGridApp.ServerUtility).GetMethod("GetUserId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+            System.Windows.Browser.HtmlPage.Window.SetProperty("Xrm", null);
+            Assert.Null(SGridApp.ServerUtility.GetCrmFormElement("lantebex_name"));
+        }
     }
 }

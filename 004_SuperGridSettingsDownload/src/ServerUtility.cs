@@ -211,10 +211,10 @@ namespace SuperGridSettingsDownload
                 if (!string.IsNullOrEmpty(sUserID))
                     return new Guid(sUserID);
             }
-            // Without Xrm, or with an empty user id, a fixed id is returned. Nothing here is
+            // Without Xrm, or with an empty user id, Guid.Empty is returned. Nothing here is
             // caught, so a failure throws out of the static constructor and the class cannot be
             // used.
-            return new Guid("2CE179DB-BE82-E011-8D19-000C29B04F73");
+            return Guid.Empty;
         }
         public static ScriptObject GetCrmFormElement(string ElementName)
         {
@@ -223,7 +223,7 @@ namespace SuperGridSettingsDownload
             if (!string.IsNullOrEmpty(ServiceUrl))
             {
                 ScriptObject oXrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
-                ScriptObject oPage = (ScriptObject)oXrm.GetProperty("Page");
+                ScriptObject oPage = oXrm == null ? null : (ScriptObject)oXrm.GetProperty("Page");
                 if (oPage != null)
                 {
                     ScriptObject oElement = (ScriptObject)oPage.Invoke("getAttribute", ElementName);

@@ -221,7 +221,7 @@ namespace SGridApp
                     return new Guid(userid);
             }
 
-            return new Guid("2CE179DB-BE82-E011-8D19-000C29B04F73");
+            return Guid.Empty;
         }
 
         public static ScriptObject GetCrmFormElement(string ElementName)
@@ -230,7 +230,7 @@ namespace SGridApp
             if (!String.IsNullOrEmpty(ServiceUrl))
             {
                 ScriptObject xrm = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
-                ScriptObject page = (ScriptObject)xrm.GetProperty("Page");
+                ScriptObject page = xrm == null ? null : (ScriptObject)xrm.GetProperty("Page");
                 if (page != null)
                 {
                     var attribute = (ScriptObject)page.Invoke("getAttribute", ElementName);
