@@ -125,7 +125,7 @@ namespace LANTEBEX.Tests
             };
             XElement[] commands = { X("<CommandDefinition Id=\"btnExport.Grid.Command\" />"), X("<CommandDefinition Id=\"sgbtnExport.Grid.Command\" />") };
             XElement[] enable = { X("<EnableRule Id=\"'\" />"), X("<EnableRule Id=\"sgenablebtngrid\" />") };
-            XElement[] display = { X("<DisplayRule Id=\"SGridDisableGridbtnDR\" />") };
+            XElement[] display = { X("<DisplayRule Id=\"SGridDisableGridbtnDR\" />"), X("<DisplayRule Id=\"SGridsgDisableGridbtnDR\" />") };
 
             ExecuteCompletedEventArgs reply = Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
                 new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, display,
@@ -140,7 +140,7 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "sgenablebtngrid" }, contact.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
             XElement account = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "account");
             Assert.Equal(new[] { "SGridDisableGridbtnDR" }, account.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
-            Assert.Empty(contact.Descendants("DisplayRule"));
+            Assert.Equal(new[] { "SGridsgDisableGridbtnDR" }, contact.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
         }
 
         // R1, R2, R3: an entity met again after another one keeps its ribbon in its own Entity

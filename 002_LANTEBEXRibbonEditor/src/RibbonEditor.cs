@@ -547,7 +547,7 @@ namespace LANTEBEX.RibbonEditor
                                     if (Subgrid[customactcount])
                                     {
 
-                                        if (valuedisply == "sgdisregbutton")
+                                        if (valuedisply == "SGridsgDisableGridbtnDR")
                                         {
                                             var di = displayrule as XElement;
                                             disru.AddFirst(di);
