@@ -125,9 +125,10 @@ namespace LANTEBEX.Tests
             };
             XElement[] commands = { X("<CommandDefinition Id=\"btnExport.Grid.Command\" />"), X("<CommandDefinition Id=\"sgbtnExport.Grid.Command\" />") };
             XElement[] enable = { X("<EnableRule Id=\"enablebtngrid\" />"), X("<EnableRule Id=\"sgenablebtngrid\" />") };
+            XElement[] display = { X("<DisplayRule Id=\"SGridDisableGridbtnDR\" />"), X("<DisplayRule Id=\"SGridsgDisableGridbtnDR\" />") };
 
             ExecuteCompletedEventArgs reply = Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
-                new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, new XElement[0],
+                new[] { "account", "contact" }, new[] { "account", "contact" }, actions, commands, enable, display,
                 new[] { true, false }, new[] { false, true }, (s, e) => done(e), Url));
 
             Assert.Null(reply.Error);
@@ -139,6 +140,27 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "sgenablebtngrid" }, contact.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
             XElement account = held.Descendants("Entity").Single(e => (string)e.Element("Name") == "account");
             Assert.Equal(new[] { "enablebtngrid" }, account.Descendants("EnableRule").Select(c => (string)c.Attribute("Id")));
+            Assert.Equal(new[] { "SGridDisableGridbtnDR" }, account.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
+            Assert.Equal(new[] { "SGridsgDisableGridbtnDR" }, contact.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
+        }
+
+        // R1, R2, R3: an entity met again after another one keeps its ribbon in its own Entity
+        [Fact]
+        public void AnEntityListedAgainGetsItsRibbonInItsOwnEntity()
+        {
+            List<EntityRibbon> ribbons = new List<EntityRibbon> { Ribbon("account"), Ribbon("contact"), Ribbon("account") };
+            XDocument exported = Entry(new RibbonEditor.RibbonEditor().Export("SGRibbonSolution", ribbons, Url, false), "customizations.xml");
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(exported, "contact"));
+            Assert.Equal(new[] { "accountsupergridbtn", "accountsupergridbtn" }, Actions(exported, "account"));
+
+            Assert.Null(Import(new List<EntityRibbon> { Ribbon("account"), Ribbon("contact"), Ribbon("account") }).Error);
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(Server.Store.Customizations("SGRibbonSolution"), "contact"));
+
+            XElement[] actions = { X("<CustomAction Id=\"ProjectTemplateExport\"><Button Id=\"{0}supergridbtn\" /></CustomAction>") };
+            Assert.Null(Wait<ExecuteCompletedEventArgs>(done => new RibbonEditor.RibbonEditor().Import("SGRibbonSolution",
+                new[] { "account", "contact", "account" }, new[] { "account", "contact", "account" }, actions, new XElement[0], new XElement[0], new XElement[0],
+                new[] { true, true, true }, new[] { false, false, false }, (s, e) => done(e), Url)).Error);
+            Assert.Equal(new[] { "contactsupergridbtn" }, Actions(Server.Store.Customizations("SGRibbonSolution"), "contact"));
         }
 
         // R4: an online (IFD) page, whose host starts with the organization name
@@ -157,6 +179,12 @@ namespace LANTEBEX.Tests
             RibbonEditor.ServerUtility.OpenCrmPage("1", record);
             Assert.StartsWith(Server.BaseUrl + "/contoso/main.aspx?etc=1&", opened);
             Assert.Contains("%257b" + record + "%257d", opened);
+
+            // A page whose user id is empty (read as the static constructor reads it), then one without Xrm
+            ((System.Windows.Browser.ScriptObject)System.Windows.Browser.HtmlPage.Window.Invoke("GetGlobalContext")).SetFunction("getUserId", a => "");
+            Assert.Equal(Guid.Empty, typeof(RibbonEditor.ServerUtility).GetMethod("GetUserId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+            System.Windows.Browser.HtmlPage.Window.SetProperty("Xrm", null);
+            Assert.Null(RibbonEditor.ServerUtility.GetCrmFormElement("name"));
         }
     }
 }
