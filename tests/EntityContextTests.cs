@@ -278,6 +278,15 @@ namespace LANTEBEX.Tests
             var reply = Wait<(AsyncCompletedEventArgs, object)>(done => context.ExecuteRequest(request, state, (e, o) => done((e, o))));
             Assert.Contains("nosuchentity", reply.Item1.Error.Message);
             Assert.Same(state, reply.Item2);
+
+            var full = Wait<AsyncCompletedEventArgs>(done => context.RetrieveEntityMetadata("nosuchentity", (e, o) => done(e)));
+            Assert.Contains("nosuchentity", full.Error.Message);
+            var filtered = Wait<(AsyncCompletedEventArgs, object)>(done => context.RetrieveEntityMetadata("nosuchentity", (e, o) => done((e, o)), EntityFilters.Entity, state));
+            Assert.Contains("nosuchentity", filtered.Item1.Error.Message);
+            Assert.Same(state, filtered.Item2);
+            Server.Dispose();
+            var all = Wait<AsyncCompletedEventArgs>(done => context.RetrieveAllEntityMetadata((e, o) => done(e), EntityFilters.Entity, null));
+            Assert.NotNull(all.Error);
         }
     }
 }

@@ -796,7 +796,7 @@ namespace LANTEBEX.CRM
         /// <summary>
         /// Runs a FetchXML query. If metadata for the entity is missing, or lacks attributes or any
         /// relationship list, the metadata is loaded first and the query runs in that callback. The
-        /// caller's callback therefore always runs after the metadata is cached.
+        /// caller's callback therefore always runs after the metadata load has completed.
         /// </summary>
         public void FetchData(FetchExpression Query, string EntityName, object ObjectState, RequestCompleted ResponseCompleted)
         {
@@ -866,6 +866,11 @@ namespace LANTEBEX.CRM
                 request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
                 ExecuteRequest(request, null, new RequestCompleted((e, o) =>
                 {
+                    if (e.Error != null)
+                    {
+                        ResponseCompleted(e, o);
+                        return;
+                    }
                     EntityMetadata entityMetadata = (EntityMetadata)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
                     // The same request object is reused with a fresh parameter set that asks only
                     // for relationships.
@@ -876,6 +881,11 @@ namespace LANTEBEX.CRM
                     request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
                     ExecuteRequest(request, null, new RequestCompleted((e1, o1) =>
                     {
+                        if (e1.Error != null)
+                        {
+                            ResponseCompleted(e1, o1);
+                            return;
+                        }
                         // The second response holds only relationship data, so its three
                         // relationship lists are copied onto the metadata object from the first
                         // response.
@@ -914,6 +924,11 @@ namespace LANTEBEX.CRM
             request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
             ExecuteRequest(request, ObjectState, new RequestCompleted((e, o) =>
             {
+                if (e.Error != null)
+                {
+                    ResponseCompleted(e, o);
+                    return;
+                }
                 EntityMetadata entityMetadata = (EntityMetadata)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
                 if (entities.Count(en => en.LogicalName == EntityName) == 0)
                     entities.Add(entityMetadata);
@@ -931,6 +946,11 @@ namespace LANTEBEX.CRM
             request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
             ExecuteRequest(request, ObjectState, new RequestCompleted((e, o) =>
             {
+                if (e.Error != null)
+                {
+                    ResponseCompleted(e, o);
+                    return;
+                }
                 var entityMetadata = (ObservableCollection<EntityMetadata>)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
                 // Results are appended without checking for existing entries, so an entity already
                 // cached can appear twice. Lookups by name then use the first entry.
