@@ -261,6 +261,11 @@ namespace LANTEBEX.Tests
             Assert.Equal("parentcustomerid", merged.ManyToOneRelationships.Single().ReferencingAttribute);
             Assert.IsType<LookupAttributeMetadata>(context.GetAttributeMetadata("contact", "parentcustomerid"));
             Assert.Null(context.GetAttributeMetadata("contact", "nosuchfield"));
+
+            Wait<object>(done => context.RetrieveAllEntityMetadata((e, o) => done(e), EntityFilters.Entity, null));
+            Assert.Same(merged, EntityContext.Entities.Single(m => m.LogicalName == "contact"));
+            Assert.Null(Wait<AsyncCompletedEventArgs>(done => context.RetrieveEntityMetadata("contact", (e, o) => done(e))).Error);
+            Assert.Single(EntityContext.Entities, m => m.LogicalName == "contact");
         }
 
         [Fact]

@@ -898,10 +898,9 @@ namespace LANTEBEX.CRM
                         }
                         else
                         {
-                            // Cached entries (RetrieveAllEntityMetadata may have added a second
-                            // one) are replaced so that the complete, merged metadata wins over a
-                            // partial one.
-                            entities.RemoveAll(en => en.LogicalName == EntityName);
+                            // A cached entry is replaced so that the complete, merged metadata
+                            // wins over a partial one.
+                            entities.Remove(entities.SingleOrDefault(en => en.LogicalName == EntityName));
                             entities.Add(entityMetadata);
                         }
                         ((ExecuteCompletedEventArgs)e1).Result.Results.SetItem("EntityMetadata", entityMetadata);
@@ -936,7 +935,7 @@ namespace LANTEBEX.CRM
             }));
         }
         /// <summary>
-        /// Loads metadata for all entities and appends every result to the cache.
+        /// Loads metadata for all entities and caches each entity that is not cached yet.
         /// </summary>
         public void RetrieveAllEntityMetadata(RequestCompleted ResponseCompleted, EntityFilters Filter, object ObjectState)
         {
@@ -952,11 +951,11 @@ namespace LANTEBEX.CRM
                     return;
                 }
                 var entityMetadata = (ObservableCollection<EntityMetadata>)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
-                // Results are appended without checking for existing entries, so an entity already
-                // cached can appear twice. Lookups by name then use the first entry.
+                // An entity already cached keeps its entry, so each name is cached once.
                 foreach (var en in entityMetadata)
                 {
-                    entities.Add(en);
+                    if (entities.Count(c => c.LogicalName == en.LogicalName) == 0)
+                        entities.Add(en);
                 }
                 ResponseCompleted(e, o);
 
