@@ -170,6 +170,20 @@ namespace LANTEBEX.Tests
         }
 
         [Fact]
+        public void EditsOnAValidatedNewRecordAreKeptUntilItIsAdded()
+        {
+            LoadMetadata("account");
+            Record record = Ui(() => context.GetNewRecord("account", true));
+
+            Ui(() => record["numberofemployees"] = "250");
+            Assert.ThrowsAny<Exception>(() => Ui(() => record["numberofemployees"] = "1000001"));
+            Ui(() => context.AddRecord(record));
+            Save();
+
+            Assert.Equal(250, Server.Store.Rows("account").Single()["numberofemployees"]);
+        }
+
+        [Fact]
         public void AnOptionSetNumberIsWrappedOnlyWhenTheFieldHadAValue()
         {
             LoadMetadata("account");

@@ -760,8 +760,8 @@ namespace LANTEBEX.CRM
                 }
             }
 
-            // Edits to a record without a descriptor are validated but neither recorded nor
-            // raised.
+            // Edits to a record without a descriptor are validated and kept on the record but not
+            // recorded; AddRecord or UpdateRecord copies them when the record is tracked.
             RecordDescriptor rd = RecordDescriptors.FirstOrDefault(a => a.Record == rec);
             if (rd != null)
             {
@@ -779,8 +779,8 @@ namespace LANTEBEX.CRM
                 // Added and Deleted states are kept. An edit only promotes UnChanged to Updated.
                 if (rd.RecordState == RecordState.UnChanged)
                     rd.RecordState = RecordState.Updated;
-                e.RaisePropertyChanged = true;
             }
+            e.RaisePropertyChanged = true;
 
         }
 
