@@ -1008,10 +1008,10 @@ namespace LANTEBEX.CRM
                 {
                     if (rec.Properties.ContainsKey(attr.SchemaName))
                     {
-                        rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencedEntity);
+                        rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencingEntity);
                     }
                     else
-                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencingEntity)));
                 }
             }
 
