@@ -517,9 +517,9 @@ namespace LANTEBEX.CRM
                 }
                 catch
                 {
-                    // An unparseable string, including an empty one, clears the value. Any other
-                    // non-bool type is rejected.
-                    if (e.NewValue is string)
+                    // Null, or an unparseable string including an empty one, clears the value. Any
+                    // other non-bool type is rejected.
+                    if (e.NewValue == null || e.NewValue is string)
                         e.NewValue = null;
                     else
                         throw new Exception("Value should be either true or false");
