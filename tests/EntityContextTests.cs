@@ -170,6 +170,20 @@ namespace LANTEBEX.Tests
         }
 
         [Fact]
+        public void EditsOnAValidatedNewRecordAreKeptUntilItIsAdded()
+        {
+            LoadMetadata("account");
+            Record record = Ui(() => context.GetNewRecord("account", true));
+
+            Ui(() => record["numberofemployees"] = "250");
+            Assert.ThrowsAny<Exception>(() => Ui(() => record["numberofemployees"] = "1000001"));
+            Ui(() => context.AddRecord(record));
+            Save();
+
+            Assert.Equal(250, Server.Store.Rows("account").Single()["numberofemployees"]);
+        }
+
+        [Fact]
         public void AnOptionSetNumberIsWrappedOnlyWhenTheFieldHadAValue()
         {
             LoadMetadata("account");
@@ -261,6 +275,11 @@ namespace LANTEBEX.Tests
             Assert.Equal("parentcustomerid", merged.ManyToOneRelationships.Single().ReferencingAttribute);
             Assert.IsType<LookupAttributeMetadata>(context.GetAttributeMetadata("contact", "parentcustomerid"));
             Assert.Null(context.GetAttributeMetadata("contact", "nosuchfield"));
+
+            Wait<object>(done => context.RetrieveAllEntityMetadata((e, o) => done(e), EntityFilters.Entity, null));
+            Assert.Same(merged, EntityContext.Entities.Single(m => m.LogicalName == "contact"));
+            Assert.Null(Wait<AsyncCompletedEventArgs>(done => context.RetrieveEntityMetadata("contact", (e, o) => done(e))).Error);
+            Assert.Single(EntityContext.Entities, m => m.LogicalName == "contact");
         }
 
         [Fact]
@@ -278,6 +297,15 @@ namespace LANTEBEX.Tests
             var reply = Wait<(AsyncCompletedEventArgs, object)>(done => context.ExecuteRequest(request, state, (e, o) => done((e, o))));
             Assert.Contains("nosuchentity", reply.Item1.Error.Message);
             Assert.Same(state, reply.Item2);
+
+            var full = Wait<AsyncCompletedEventArgs>(done => context.RetrieveEntityMetadata("nosuchentity", (e, o) => done(e)));
+            Assert.Contains("nosuchentity", full.Error.Message);
+            var filtered = Wait<(AsyncCompletedEventArgs, object)>(done => context.RetrieveEntityMetadata("nosuchentity", (e, o) => done((e, o)), EntityFilters.Entity, state));
+            Assert.Contains("nosuchentity", filtered.Item1.Error.Message);
+            Assert.Same(state, filtered.Item2);
+            Server.Dispose();
+            var all = Wait<AsyncCompletedEventArgs>(done => context.RetrieveAllEntityMetadata((e, o) => done(e), EntityFilters.Entity, null));
+            Assert.NotNull(all.Error);
         }
     }
 }

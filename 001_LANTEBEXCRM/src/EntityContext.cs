@@ -517,9 +517,9 @@ namespace LANTEBEX.CRM
                 }
                 catch
                 {
-                    // An unparseable string, including an empty one, clears the value. Any other
-                    // non-bool type is rejected.
-                    if (e.NewValue is string)
+                    // Null, or an unparseable string including an empty one, clears the value. Any
+                    // other non-bool type is rejected.
+                    if (e.NewValue == null || e.NewValue is string)
                         e.NewValue = null;
                     else
                         throw new Exception("Value should be either true or false");
@@ -760,8 +760,8 @@ namespace LANTEBEX.CRM
                 }
             }
 
-            // Edits to a record without a descriptor are validated but neither recorded nor
-            // raised.
+            // Edits to a record without a descriptor are validated and kept on the record but not
+            // recorded; AddRecord or UpdateRecord copies them when the record is tracked.
             RecordDescriptor rd = RecordDescriptors.FirstOrDefault(a => a.Record == rec);
             if (rd != null)
             {
@@ -779,8 +779,8 @@ namespace LANTEBEX.CRM
                 // Added and Deleted states are kept. An edit only promotes UnChanged to Updated.
                 if (rd.RecordState == RecordState.UnChanged)
                     rd.RecordState = RecordState.Updated;
-                e.RaisePropertyChanged = true;
             }
+            e.RaisePropertyChanged = true;
 
         }
 
@@ -796,7 +796,7 @@ namespace LANTEBEX.CRM
         /// <summary>
         /// Runs a FetchXML query. If metadata for the entity is missing, or lacks attributes or any
         /// relationship list, the metadata is loaded first and the query runs in that callback. The
-        /// caller's callback therefore always runs after the metadata is cached.
+        /// caller's callback therefore always runs after the metadata load has completed.
         /// </summary>
         public void FetchData(FetchExpression Query, string EntityName, object ObjectState, RequestCompleted ResponseCompleted)
         {
@@ -866,6 +866,11 @@ namespace LANTEBEX.CRM
                 request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
                 ExecuteRequest(request, null, new RequestCompleted((e, o) =>
                 {
+                    if (e.Error != null)
+                    {
+                        ResponseCompleted(e, o);
+                        return;
+                    }
                     EntityMetadata entityMetadata = (EntityMetadata)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
                     // The same request object is reused with a fresh parameter set that asks only
                     // for relationships.
@@ -876,6 +881,11 @@ namespace LANTEBEX.CRM
                     request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
                     ExecuteRequest(request, null, new RequestCompleted((e1, o1) =>
                     {
+                        if (e1.Error != null)
+                        {
+                            ResponseCompleted(e1, o1);
+                            return;
+                        }
                         // The second response holds only relationship data, so its three
                         // relationship lists are copied onto the metadata object from the first
                         // response.
@@ -888,10 +898,9 @@ namespace LANTEBEX.CRM
                         }
                         else
                         {
-                            // Cached entries (RetrieveAllEntityMetadata may have added a second
-                            // one) are replaced so that the complete, merged metadata wins over a
-                            // partial one.
-                            entities.RemoveAll(en => en.LogicalName == EntityName);
+                            // A cached entry is replaced so that the complete, merged metadata
+                            // wins over a partial one.
+                            entities.Remove(entities.SingleOrDefault(en => en.LogicalName == EntityName));
                             entities.Add(entityMetadata);
                         }
                         ((ExecuteCompletedEventArgs)e1).Result.Results.SetItem("EntityMetadata", entityMetadata);
@@ -914,6 +923,11 @@ namespace LANTEBEX.CRM
             request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
             ExecuteRequest(request, ObjectState, new RequestCompleted((e, o) =>
             {
+                if (e.Error != null)
+                {
+                    ResponseCompleted(e, o);
+                    return;
+                }
                 EntityMetadata entityMetadata = (EntityMetadata)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
                 if (entities.Count(en => en.LogicalName == EntityName) == 0)
                     entities.Add(entityMetadata);
@@ -921,7 +935,7 @@ namespace LANTEBEX.CRM
             }));
         }
         /// <summary>
-        /// Loads metadata for all entities and appends every result to the cache.
+        /// Loads metadata for all entities and caches each entity that is not cached yet.
         /// </summary>
         public void RetrieveAllEntityMetadata(RequestCompleted ResponseCompleted, EntityFilters Filter, object ObjectState)
         {
@@ -931,12 +945,17 @@ namespace LANTEBEX.CRM
             request.Parameters.Add(new OrionService.KeyValuePair<string, object>("RetrieveAsIfPublished", true));
             ExecuteRequest(request, ObjectState, new RequestCompleted((e, o) =>
             {
+                if (e.Error != null)
+                {
+                    ResponseCompleted(e, o);
+                    return;
+                }
                 var entityMetadata = (ObservableCollection<EntityMetadata>)((ExecuteCompletedEventArgs)e).Result.Results.GetItem("EntityMetadata");
-                // Results are appended without checking for existing entries, so an entity already
-                // cached can appear twice. Lookups by name then use the first entry.
+                // An entity already cached keeps its entry, so each name is cached once.
                 foreach (var en in entityMetadata)
                 {
-                    entities.Add(en);
+                    if (entities.Count(c => c.LogicalName == en.LogicalName) == 0)
+                        entities.Add(en);
                 }
                 ResponseCompleted(e, o);
 
@@ -989,10 +1008,10 @@ namespace LANTEBEX.CRM
                 {
                     if (rec.Properties.ContainsKey(attr.SchemaName))
                     {
-                        rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencedEntity);
+                        rec.Properties[attr.SchemaName] = new RecordCollection(this, attr.ReferencingEntity);
                     }
                     else
-                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencedEntity)));
+                        rec.Properties.Add(new OrionService.KeyValuePair<string, object>(attr.SchemaName, new RecordCollection(this, attr.ReferencingEntity)));
                 }
             }
 
