@@ -13,49 +13,16 @@ namespace SuperGridSettings
 {
     public partial class RemoveItems : ChildWindow, INotifyPropertyChanged
     {
-        /// <summary>
-        /// Subscriptions swap the delegate with compare-exchange and retry if another thread
-        /// changed the field between the read and the swap, so concurrent add or remove never drops
-        /// a handler.
-        /// </summary>
-        private PropertyChangedEventHandler propertyChanged;
-
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add
-            {
-                PropertyChangedEventHandler handler;
-                PropertyChangedEventHandler trackedHandler = this.propertyChanged;
-
-                do
-                {
-                    handler = trackedHandler;
-                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Combine(handler, value);
-                    trackedHandler = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, newHandler, handler);
-                } while (trackedHandler != handler);
-            }
-            remove
-            {
-                PropertyChangedEventHandler handler;
-                PropertyChangedEventHandler trackedHandler = this.propertyChanged;
-                do
-                {
-                    handler = trackedHandler;
-                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(handler, value);
-                    trackedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, newHandler, handler);
-                }
-                while (trackedHandler != handler);
-            }
-        }
+        public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// With no subscribers nothing is raised.
         /// </summary>
         public void NotifyPropertyChanged(string property)
         {
-            if (this.propertyChanged != null)
+            if (this.PropertyChanged != null)
             {
-                this.propertyChanged(this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
             }
         }
 

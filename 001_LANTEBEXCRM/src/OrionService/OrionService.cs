@@ -28,8 +28,6 @@ namespace LANTEBEX.CRM.OrionService {
         
         private int SyncDirectionField;
         
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
-        
         [System.Runtime.Serialization.DataMemberAttribute()]
         public int AllowedSyncDirection {
             get {
@@ -160,29 +158,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -207,8 +186,6 @@ namespace LANTEBEX.CRM.OrionService {
         private string UniqueNameField;
         
         private string UrlNameField;
-        
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public EndpointCollection Endpoints {
@@ -301,29 +278,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -347,8 +305,6 @@ namespace LANTEBEX.CRM.OrionService {
         private bool ContinueOnErrorField;
         
         private bool ReturnResponsesField;
-        
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public bool ContinueOnError {
@@ -376,29 +332,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -424,8 +361,6 @@ namespace LANTEBEX.CRM.OrionService {
         private int RequestIndexField;
         
         private OrganizationResponse ResponseField;
-        
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public OrganizationServiceFault Fault {
@@ -466,29 +401,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -511,8 +427,6 @@ namespace LANTEBEX.CRM.OrionService {
         
         private string EntityNameField;
         
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
-        
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string EntityName {
             get {
@@ -526,29 +440,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -569,8 +464,6 @@ namespace LANTEBEX.CRM.OrionService {
         private string SiteNameField;
         
         private System.Nullable<System.DateTime> StartField;
-        
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Nullable<System.DateTime> End {
@@ -637,29 +530,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -680,8 +554,6 @@ namespace LANTEBEX.CRM.OrionService {
         private System.Guid ResourceIdField;
         
         private System.Guid ResourceSpecIdField;
-        
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string DisplayName {
@@ -748,29 +620,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, combined, comparand);
-                } while ((current != comparand));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler comparand;
-                do {
-                    comparand = current;
-                    var remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(comparand, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, remaining, comparand);
-                } while ((current != comparand));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }

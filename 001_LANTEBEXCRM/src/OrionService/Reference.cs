@@ -29,8 +29,6 @@ namespace LANTEBEX.CRM.OrionService {
 
         private string SchemaNameField;
 
-        private System.ComponentModel.PropertyChangedEventHandler PropertyChangedField;
-
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Nullable<LANTEBEX.CRM.OrionService.EntityRole> PrimaryEntityRole {
             get {
@@ -57,31 +55,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChangedField;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -94,8 +71,6 @@ namespace LANTEBEX.CRM.OrionService {
     public class Money : object, System.ComponentModel.INotifyPropertyChanged {
         
         private decimal ValueField;
-
-        private System.ComponentModel.PropertyChangedEventHandler PropertyChangedField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
         public decimal Value {
@@ -110,31 +85,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChangedField;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -151,8 +105,6 @@ namespace LANTEBEX.CRM.OrionService {
         private string LogicalNameField;
 
         private string NameField;
-
-        private System.ComponentModel.PropertyChangedEventHandler PropertyChangedField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Guid Id {
@@ -193,31 +145,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChangedField;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
@@ -236,8 +167,6 @@ namespace LANTEBEX.CRM.OrionService {
         
         private int ValueField;
 
-        private System.ComponentModel.PropertyChangedEventHandler PropertyChangedField;
-
         [System.Runtime.Serialization.DataMemberAttribute()]
         public int Value {
             get {
@@ -251,31 +180,10 @@ namespace LANTEBEX.CRM.OrionService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler inlineEventHandler = this.PropertyChangedField;
-                System.ComponentModel.PropertyChangedEventHandler handlerSnapshot;
-                do {
-                    handlerSnapshot = inlineEventHandler;
-                    System.ComponentModel.PropertyChangedEventHandler handlerValue = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(handlerSnapshot, value)));
-                    inlineEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.PropertyChangedField, handlerValue, handlerSnapshot);
-                }
-                    while ((inlineEventHandler != handlerSnapshot));
-            }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChangedField;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
