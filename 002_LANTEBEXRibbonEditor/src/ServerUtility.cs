@@ -78,7 +78,7 @@ namespace LANTEBEX.RibbonEditor
         private static ScriptObject GetContext()
         {
             ScriptObject scrContext;
-            ScriptObject xrmvalues = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+            ScriptObject xrmvalues = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
             if (xrmvalues != null)
             {
                 ScriptObject page = (ScriptObject)xrmvalues.GetProperty("Page");
@@ -86,7 +86,7 @@ namespace LANTEBEX.RibbonEditor
             }
             else
             {
-                scrContext = (ScriptObject)((ScriptObject)HtmlPage.Window).Invoke("GetGlobalContext");
+                scrContext = (ScriptObject)HtmlPage.Window.Invoke("GetGlobalContext");
             }
 
             return scrContext;
@@ -124,7 +124,7 @@ namespace LANTEBEX.RibbonEditor
         {
             try
             {
-                ScriptObject xrmvalues = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+                ScriptObject xrmvalues = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
                 ScriptObject page = (ScriptObject)xrmvalues.GetProperty("Page");
                 if (null == page)
                 {
@@ -152,7 +152,7 @@ namespace LANTEBEX.RibbonEditor
 
         private static Guid GetUserId()
         {
-            ScriptObject xrmvalues = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+            ScriptObject xrmvalues = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
             if (xrmvalues != null)
             {
                 ScriptObject page = (ScriptObject)xrmvalues.GetProperty("Page");
@@ -177,12 +177,11 @@ namespace LANTEBEX.RibbonEditor
         {
             if (!string.IsNullOrEmpty(ServiceUrl))
             {
-                ScriptObject xrmvalues = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+                ScriptObject xrmvalues = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
                 ScriptObject page = xrmvalues == null ? null : (ScriptObject)xrmvalues.GetProperty("Page");
                 if (page != null)
                 {
-                    ScriptObject Element = (ScriptObject)page.Invoke("getAttribute", ElementName);
-                    return Element;
+                    return (ScriptObject)page.Invoke("getAttribute", ElementName);
                 }
             }
             return null;

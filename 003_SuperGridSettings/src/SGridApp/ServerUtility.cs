@@ -114,7 +114,7 @@ namespace SGridApp
         {
             ScriptObject context;
 
-            ScriptObject xrm = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+            ScriptObject xrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
             if (xrm != null)
             {
                 ScriptObject page = (ScriptObject)xrm.GetProperty("Page");
@@ -123,7 +123,7 @@ namespace SGridApp
             }
             else
             {
-                context = (ScriptObject)((ScriptObject)HtmlPage.Window).Invoke("GetGlobalContext");
+                context = (ScriptObject)HtmlPage.Window.Invoke("GetGlobalContext");
             }
 
             return context;
@@ -170,7 +170,7 @@ namespace SGridApp
         {
             try
             {
-                ScriptObject _xrm = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+                ScriptObject _xrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
                 ScriptObject _page = (ScriptObject)_xrm.GetProperty("Page");
                 if (null == _page)
                 {
@@ -210,7 +210,7 @@ namespace SGridApp
         /// <returns></returns>
         private static Guid GetUserId()
         {
-            ScriptObject _xrm = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+            ScriptObject _xrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
             if (_xrm != null)
             {
                 ScriptObject _page = (ScriptObject)_xrm.GetProperty("Page");
@@ -229,7 +229,7 @@ namespace SGridApp
             // Returns null when ServiceUrl is empty or Xrm.Page is missing.
             if (!String.IsNullOrEmpty(ServiceUrl))
             {
-                ScriptObject xrm = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+                ScriptObject xrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
                 ScriptObject page = xrm == null ? null : (ScriptObject)xrm.GetProperty("Page");
                 if (page != null)
                 {

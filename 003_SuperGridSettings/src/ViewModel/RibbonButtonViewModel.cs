@@ -816,7 +816,7 @@ namespace SuperGridSettings.ViewModel
             SuperGridEntities.LoadCompleted -= exportSolutionRequestCompleted;
             // The Xrm object is read from the hosting page, so this step only works when the
             // control runs inside a CRM page that exposes Xrm.
-            dynamic test = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+            dynamic test = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
             dynamic clientName = test.GetProperty("ClientNames");
             if (clientName == null)
                 clientName = test.GetProperty("ClientName");

@@ -254,7 +254,7 @@ namespace SuperGridSettingsDownload.ViewModel
 
                 // Reads the page's Xrm object through the browser bridge. This only works when the
                 // plug-in is hosted inside the CRM page.
-                ScriptObject scriptObject = (ScriptObject)((ScriptObject)HtmlPage.Window).GetProperty("Xrm");
+                ScriptObject scriptObject = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
 
                 // ClientNames is tried first. ClientName is the fallback when it is null or empty.
                 dynamic scText = ((dynamic)scriptObject).GetProperty("ClientNames");
