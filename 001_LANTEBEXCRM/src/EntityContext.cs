@@ -568,7 +568,7 @@ namespace LANTEBEX.CRM
                 DecimalAttributeMetadata iamd = attrMetadata as DecimalAttributeMetadata;
                 if (e.NewValue != null && e.NewValue != "")
                 {
-                    decimal val = new decimal(0);
+                    decimal val = 0;
                     // A decimal passes as is. Anything else goes through its ToString and a
                     // culture-dependent decimal.TryParse.
                     if (e.NewValue is decimal)
@@ -658,7 +658,7 @@ namespace LANTEBEX.CRM
                 MoneyAttributeMetadata iamd = attrMetadata as MoneyAttributeMetadata;
                 if (e.NewValue != null && e.NewValue != "")
                 {
-                    decimal val = new decimal(0);
+                    decimal val = 0;
                     // Input is normalised to a new Money instance. Both a Money object and a
                     // numeric string are accepted.
                     if (e.NewValue is Money)
@@ -700,7 +700,6 @@ namespace LANTEBEX.CRM
             }
             else if (attrMetadata is DateTimeAttributeMetadata)
             {
-                DateTimeAttributeMetadata iamd = attrMetadata as DateTimeAttributeMetadata;
                 if (e.NewValue != null && e.NewValue != "")
                 {
                     try
@@ -738,8 +737,6 @@ namespace LANTEBEX.CRM
 
             else if (attrMetadata is LookupAttributeMetadata)
             {
-                LookupAttributeMetadata samd = attrMetadata as LookupAttributeMetadata;
-
                 // Only an EntityReference or null is accepted. Two references are equal when their
                 // Ids match.
                 if (e.NewValue is EntityReference || e.NewValue == null)
@@ -1073,10 +1070,6 @@ namespace LANTEBEX.CRM
         {
             try
             {
-                RequestCompleted checkForCreate = null;
-                RequestCompleted checkForUpdate = null;
-                RequestCompleted checkForDelete = null;
-
                 Dictionary<AsyncCompletedEventArgs, object> returnArgs = new Dictionary<AsyncCompletedEventArgs, object>();
                 // Counts outstanding requests. It is raised before each send and lowered in each
                 // reply, and the callback fires when it returns to zero.
@@ -1093,7 +1086,7 @@ namespace LANTEBEX.CRM
                     else if (rd.RecordState == RecordState.Added)
                     {
                         i++;
-                        qExector.CreateEntity(rd.Entity, rd, checkForCreate = new RequestCompleted((e1, o1) =>
+                        qExector.CreateEntity(rd.Entity, rd, new RequestCompleted((e1, o1) =>
                         {
                             i--;
                             returnArgs.Add(e1, o1);
@@ -1118,7 +1111,7 @@ namespace LANTEBEX.CRM
                     else if (rd.RecordState == RecordState.Updated)
                     {
                         i++;
-                        qExector.UpdateEntity(rd.Entity, rd, checkForUpdate = new RequestCompleted((e1, o1) =>
+                        qExector.UpdateEntity(rd.Entity, rd, new RequestCompleted((e1, o1) =>
                         {
                             i--;
                             returnArgs.Add(e1, o1);
@@ -1133,7 +1126,7 @@ namespace LANTEBEX.CRM
                     else if (rd.RecordState == RecordState.Deleted)
                     {
                         i++;
-                        qExector.DeleteEntity(rd.Entity, rd, checkForDelete = new RequestCompleted((e1, o1) =>
+                        qExector.DeleteEntity(rd.Entity, rd, new RequestCompleted((e1, o1) =>
                         {
                             i--;
                             returnArgs.Add(e1, o1);
@@ -1249,8 +1242,7 @@ namespace LANTEBEX.CRM
         {
             if (Entities.Count(e => e.LogicalName == EntityName) != 0)
             {
-                EntityMetadata entityMetadata = Entities.First(e => e.LogicalName == EntityName);
-                return entityMetadata;
+                return Entities.First(e => e.LogicalName == EntityName);
             }
             else
                 return null;
@@ -1261,11 +1253,10 @@ namespace LANTEBEX.CRM
         {
             try
             {
-                bool result = System.Text.RegularExpressions.Regex.IsMatch(urlToValidate, @"^(http|https|ftp)\://[a-zA-Z0-9\-\.]+\.[a-zA-Z]",
+                return System.Text.RegularExpressions.Regex.IsMatch(urlToValidate, @"^(http|https|ftp)\://[a-zA-Z0-9\-\.]+\.[a-zA-Z]",
                                                           System.Text.RegularExpressions.RegexOptions.IgnoreCase) ||
                                System.Text.RegularExpressions.Regex.IsMatch(urlToValidate, @"^(www).[a-zA-Z0-9\-\.]+\.[a-zA-Z]",
                                                           System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                return result;
             }
             catch
             {

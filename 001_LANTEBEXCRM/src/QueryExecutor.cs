@@ -32,7 +32,7 @@ namespace LANTEBEX.CRM
         OrganizationServiceClient CreateClient()
         {
             BasicHttpBinding binding = new BasicHttpBinding(serverUrl.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.TransportCredentialOnly);
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxReceivedMessageSize = Int32.MaxValue;
             binding.MaxBufferSize = Int32.MaxValue;
             binding.SendTimeout = TimeSpan.FromMinutes(10);
             binding.CloseTimeout = TimeSpan.FromMinutes(10);

@@ -73,7 +73,7 @@ namespace LANTEBEX.RibbonEditor
             BasicHttpBinding serBinding = new BasicHttpBinding(serverurl.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.TransportCredentialOnly);
             // Raises the limit from WCF's default of 65536 bytes so large query or import
             // responses are not rejected.
-            serBinding.MaxReceivedMessageSize = 2147483647;
+            serBinding.MaxReceivedMessageSize = Int32.MaxValue;
             serBinding.MaxBufferSize = Int32.MaxValue;
             // Every timeout is ten minutes, since an import can run well past the one-minute
             // defaults.
@@ -117,7 +117,7 @@ namespace LANTEBEX.RibbonEditor
 
             //Prepare Service
             BasicHttpBinding serBinding = new BasicHttpBinding(serverurl.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.TransportCredentialOnly);
-            serBinding.MaxReceivedMessageSize = 2147483647;
+            serBinding.MaxReceivedMessageSize = Int32.MaxValue;
             serBinding.MaxBufferSize = Int32.MaxValue;
             serBinding.SendTimeout = TimeSpan.FromMinutes(10);
             serBinding.CloseTimeout = TimeSpan.FromMinutes(10);
@@ -203,13 +203,12 @@ namespace LANTEBEX.RibbonEditor
             service.RetrieveMultipleCompleted -= new EventHandler<RetrieveMultipleCompletedEventArgs>(service_RetrieveMultipleCompleted);
             // Reading Result rethrows the call's error, so a failed lookup surfaces here as an
             // exception and no import follows.
-            bool delsolu = e.Result.Entities.Count == 0 ? true : false;
+            bool noExistingSolution = e.Result.Entities.Count == 0;
             // A null user state selects the array overload with the stored fields. An exact
             // List<EntityRibbon> selects the list overload. Any other state type imports nothing.
-            if (!delsolu)
+            if (!noExistingSolution)
             {// delete Existing solution
                 // Only the first match is deleted.
-                Guid id = e.Result.Entities[0].Id;
                 // The user state is passed on unchanged so DeleteCompleted can choose the same
                 // import overload.
                 service.DeleteAsync("solution", e.Result.Entities[0].Id, e.UserState);//solution as' name of entity
@@ -269,7 +268,7 @@ namespace LANTEBEX.RibbonEditor
                 if (uniquename == null)
                     solutionManifest.AddFirst(XElement.Parse(string.Format(" <UniqueName>{0}</UniqueName>", SolutionName)));
 
-                var customactcount = 0;
+                var entityIndex = 0;
 
                 foreach (var entityRibbon in EntityRibbons)
                 {
@@ -334,12 +333,11 @@ namespace LANTEBEX.RibbonEditor
                             {
                                 foreach (var displayrule in entityRibbon.DisplayRule)
                                 {
-                                    var di = displayrule as XElement;
                                     // LINQ to XML attaches an element that has no parent and
                                     // copies one that already has one, so a rule reused for
                                     // several entities lands in each as a copy. AddFirst also
                                     // reverses the order of the rules.
-                                    disru.AddFirst(di);
+                                    disru.AddFirst(displayrule);
                                 }
                             }
 
@@ -355,8 +353,7 @@ namespace LANTEBEX.RibbonEditor
                             {
                                 foreach (var enablerule in entityRibbon.EnableRule)
                                 {
-                                    var en = enablerule as XElement;
-                                    enru.AddFirst(en);
+                                    enru.AddFirst(enablerule);
                                 }
                             }
 
@@ -379,8 +376,7 @@ namespace LANTEBEX.RibbonEditor
                         {
                             foreach (var commandDef in entityRibbon.CommandDefinition)
                             {
-                                var co = commandDef as XElement;
-                                ribcomm.AddFirst(co);
+                                ribcomm.AddFirst(commandDef);
                             }
                         }
                         #endregion
@@ -396,8 +392,7 @@ namespace LANTEBEX.RibbonEditor
                         {
                             foreach (var customact in entityRibbon.CustomAction)
                             {
-                                var ca = customact as XElement;
-                                var cusactionxml = ca.ToString();
+                                var cusactionxml = customact.ToString();
                                 // The action's XML is a format string with {0} replaced by the
                                 // logical name; for example, with logical name account,
                                 // "{0}.Button" becomes "account.Button". Any other brace in it
@@ -412,7 +407,7 @@ namespace LANTEBEX.RibbonEditor
                     }
                     // Counts every entry, skipped or not, so it equals the entry's index. This
                     // overload does not read it.
-                    customactcount++;
+                    entityIndex++;
                 }
 
                 zipStream.PutNextEntry(new ZipEntry("solution.xml"));
@@ -426,7 +421,7 @@ namespace LANTEBEX.RibbonEditor
                 byte[] data = new byte[output.Length];
                 // Finish writes the zip's central directory; the bytes are complete only after it.
                 zipStream.Finish();
-                var somethirng = output.Read(data, 0, data.Length).ToString();
+                output.Read(data, 0, data.Length);
                 output.Position = 0;
             }
             OrganizationRequest request = new OrganizationRequest();
@@ -478,10 +473,10 @@ namespace LANTEBEX.RibbonEditor
                 if (uniquename == null)
                     solutionManifest.AddFirst(XElement.Parse(string.Format(" <UniqueName>{0}</UniqueName>", SolutionName)));
 
-                int customactcount = 0;
+                int entityIndex = 0;
                 foreach (var entityname in Entityname)
                 {
-                    // Null names are skipped, but customactcount still advances below, so
+                    // Null names are skipped, but entityIndex still advances below, so
                     // LogicalName[i] and the flags stay paired with Entityname[i].
                     if (entityname != null)
                     {
@@ -490,7 +485,7 @@ namespace LANTEBEX.RibbonEditor
                         #region root comp
                         var rootcomp = solutionManifest.Element("RootComponents");
                         // Indexed by position, not by name.
-                        rootcomp.AddFirst(XElement.Parse(string.Format("<RootComponent schemaName=\"{0}\" type=\"1\" />", LogicalName[customactcount])));
+                        rootcomp.AddFirst(XElement.Parse(string.Format("<RootComponent schemaName=\"{0}\" type=\"1\" />", LogicalName[entityIndex])));
                         #endregion
 
                         #region Customization
@@ -536,21 +531,19 @@ namespace LANTEBEX.RibbonEditor
                                 foreach (var displayrule in DisplayRule)
                                 {
                                     var valuedisply = displayrule.Attribute("Id").Value;
-                                    if (Maingrid[customactcount])
+                                    if (Maingrid[entityIndex])
                                     {
                                         if (valuedisply == "SGridDisableGridbtnDR")
                                         {
-                                            var di = displayrule as XElement;
-                                            disru.AddFirst(di);
+                                            disru.AddFirst(displayrule);
                                         }
                                     }
-                                    if (Subgrid[customactcount])
+                                    if (Subgrid[entityIndex])
                                     {
 
                                         if (valuedisply == "SGridsgDisableGridbtnDR")
                                         {
-                                            var di = displayrule as XElement;
-                                            disru.AddFirst(di);
+                                            disru.AddFirst(displayrule);
                                         }
                                     }
 
@@ -570,22 +563,20 @@ namespace LANTEBEX.RibbonEditor
                                 {
 
                                     var valueenable = enablerule.Attribute("Id").Value;
-                                    if (Maingrid[customactcount])
+                                    if (Maingrid[entityIndex])
                                     {
 
                                         if (valueenable == "enablebtngrid")
                                         {
-                                            var en = enablerule as XElement;
-                                            enru.AddFirst(en);
+                                            enru.AddFirst(enablerule);
                                         }
                                     }
-                                    if (Subgrid[customactcount])
+                                    if (Subgrid[entityIndex])
                                     {
 
                                         if (valueenable == "sgenablebtngrid")
                                         {
-                                            var en = enablerule as XElement;
-                                            enru.AddFirst(en);
+                                            enru.AddFirst(enablerule);
                                         }
                                     }
                                 }
@@ -606,22 +597,20 @@ namespace LANTEBEX.RibbonEditor
                             foreach (var commandDef in CommandDefinition)
                             {
                                 var valuecomm = commandDef.Attribute("Id").Value;
-                                if (Maingrid[customactcount])
+                                if (Maingrid[entityIndex])
                                 {
                                     // The main grid keeps the unprefixed command Ids and the
                                     // subgrid the "sg"-prefixed ones.
                                     if (valuecomm == "btnExport.Grid.Command" || valuecomm == "btnExport.Grid.Query" || valuecomm == "addnewrowbtn.Grid.Command")
                                     {
-                                        var co = commandDef as XElement;
-                                        ribcomm.AddFirst(co);
+                                        ribcomm.AddFirst(commandDef);
                                     }
                                 }
-                                if (Subgrid[customactcount])
+                                if (Subgrid[entityIndex])
                                 {
                                     if (valuecomm == "sgbtnExport.Grid.Command" || valuecomm == "sgbtnExport.Grid.Query" || valuecomm == "sgaddnewrowbtn.Grid.Command")
                                     {
-                                        var co = commandDef as XElement;
-                                        ribcomm.AddFirst(co);
+                                        ribcomm.AddFirst(commandDef);
                                     }
                                 }
                             }
@@ -640,25 +629,23 @@ namespace LANTEBEX.RibbonEditor
                             foreach (var customact in CustomAction)
                             {
                                 var valueca = customact.Attribute("Id").Value;
-                                if (Maingrid[customactcount])
+                                if (Maingrid[entityIndex])
                                 {
                                     if (valueca == "ProjectTemplateExport" || valueca == "AddnewRowTempalte")
                                     {
-                                        var ca = customact as XElement;
-                                        var cusactionxml = ca.ToString();
-                                        // LogicalName[customactcount] fills {0}; the same brace
+                                        var cusactionxml = customact.ToString();
+                                        // LogicalName[entityIndex] fills {0}; the same brace
                                         // rule as in the list overload applies.
-                                        XElement cusactcheck = XElement.Parse(string.Format(cusactionxml, LogicalName[customactcount]));
+                                        XElement cusactcheck = XElement.Parse(string.Format(cusactionxml, LogicalName[entityIndex]));
                                         cusact.AddFirst(cusactcheck);
                                     }
                                 }
-                                if (Subgrid[customactcount])
+                                if (Subgrid[entityIndex])
                                 {
                                     if (valueca == "sgProjectTemplateExport" || valueca == "sgAddnewRowTempalte")
                                     {
-                                        var ca = customact as XElement;
-                                        var cusactionxml = ca.ToString();
-                                        XElement cusactcheck = XElement.Parse(string.Format(cusactionxml, LogicalName[customactcount]));
+                                        var cusactionxml = customact.ToString();
+                                        XElement cusactcheck = XElement.Parse(string.Format(cusactionxml, LogicalName[entityIndex]));
                                         cusact.AddFirst(cusactcheck);
                                     }
                                 }
@@ -669,7 +656,7 @@ namespace LANTEBEX.RibbonEditor
 
                     }
                     // This counter is the shared index into LogicalName, Maingrid and Subgrid.
-                    customactcount++;
+                    entityIndex++;
                 }
 
                 zipStream.PutNextEntry(new ZipEntry("solution.xml"));
@@ -680,7 +667,7 @@ namespace LANTEBEX.RibbonEditor
                 zipStream.Write(Encoding.UTF8.GetBytes(customizationsxml.ToString()), 0, Encoding.UTF8.GetBytes(customizationsxml.ToString()).Length);
                 byte[] data = new byte[output.Length];
                 zipStream.Finish();
-                var somethirng = output.Read(data, 0, data.Length).ToString();
+                output.Read(data, 0, data.Length);
                 output.Position = 0;
             }
             OrganizationRequest request = new OrganizationRequest();
@@ -738,7 +725,7 @@ namespace LANTEBEX.RibbonEditor
                 if (uniquename == null)
                     solutionManifest.AddFirst(XElement.Parse(string.Format(" <UniqueName>{0}</UniqueName>", SolutionName)));
 
-                var customactcount = 0;
+                var entityIndex = 0;
 
                 foreach (var entityRibbon in EntityRibbons)
                 {
@@ -789,8 +776,7 @@ namespace LANTEBEX.RibbonEditor
                             {
                                 foreach (var displayrule in entityRibbon.DisplayRule)
                                 {
-                                    var di = displayrule as XElement;
-                                    disru.AddFirst(di);
+                                    disru.AddFirst(displayrule);
                                 }
                             }
 
@@ -806,8 +792,7 @@ namespace LANTEBEX.RibbonEditor
                             {
                                 foreach (var enablerule in entityRibbon.EnableRule)
                                 {
-                                    var en = enablerule as XElement;
-                                    enru.AddFirst(en);
+                                    enru.AddFirst(enablerule);
                                 }
                             }
 
@@ -825,8 +810,7 @@ namespace LANTEBEX.RibbonEditor
                         {
                             foreach (var commandDef in entityRibbon.CommandDefinition)
                             {
-                                var co = commandDef as XElement;
-                                ribcomm.AddFirst(co);
+                                ribcomm.AddFirst(commandDef);
                             }
                         }
                         #endregion
@@ -842,8 +826,7 @@ namespace LANTEBEX.RibbonEditor
                         {
                             foreach (var customact in entityRibbon.CustomAction)
                             {
-                                var ca = customact as XElement;
-                                var cusactionxml = ca.ToString();
+                                var cusactionxml = customact.ToString();
                                 XElement cusactcheck = XElement.Parse(string.Format(cusactionxml, entityRibbon.LogicalName));
                                 cusact.AddFirst(cusactcheck);
                             }
@@ -851,7 +834,7 @@ namespace LANTEBEX.RibbonEditor
                         #endregion
                         #endregion
                     }
-                    customactcount++;
+                    entityIndex++;
                 }
 
 
@@ -863,7 +846,7 @@ namespace LANTEBEX.RibbonEditor
                 zipStream.Write(Encoding.UTF8.GetBytes(customizationsxml.ToString()), 0, Encoding.UTF8.GetBytes(customizationsxml.ToString()).Length);
                 byte[] data = new byte[output.Length];
                 zipStream.Finish();
-                var somethirng = output.Read(data, 0, data.Length).ToString();
+                output.Read(data, 0, data.Length);
                 output.Position = 0;
                 // Returned inside the using block, after Finish, so the central directory is
                 // already written.
