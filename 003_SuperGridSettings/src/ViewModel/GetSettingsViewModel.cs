@@ -1453,7 +1453,7 @@ namespace SuperGridSettings.ViewModel
                                     {
                                         for (var k = 0; k < EntityMetadata[i].Attributes.Count; k++)
                                         {
-                                            if (EntityMetadata[i].Attributes[k].LogicalName == record.AggregatedSumAttributes.Split(',')[j].Split(':')[0].ToString())
+                                            if (EntityMetadata[i].Attributes[k].LogicalName == record.AggregatedSumAttributes.Split(',')[j].Split(':')[0])
                                             {
                                                 record.AggregateSumAttributeMetadata.Add(EntityMetadata[i].Attributes[k]);
                                             }
@@ -1481,7 +1481,7 @@ namespace SuperGridSettings.ViewModel
                                     {
                                         for (var k = 0; k < EntityMetadata[i].Attributes.Count; k++)
                                         {
-                                            if (EntityMetadata[i].Attributes[k].LogicalName == record.GroupableAttributes.Split(',')[j].ToString())
+                                            if (EntityMetadata[i].Attributes[k].LogicalName == record.GroupableAttributes.Split(',')[j])
                                             {
                                                 record.GroupAttributeMetadata.Add(EntityMetadata[i].Attributes[k]);
                                             }
@@ -1647,13 +1647,13 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strAggSumAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
                     // For example, revenue in both lists gives "revenue:sum,revenue:avg,".
-                    if (AggregateSum != null && AggregateSum.Contains(view))
-                        strAggSumAttributes = strAggSumAttributes + view.LogicalName + ":sum,";
-                    if (AggregateAvg != null && AggregateAvg.Contains(view))
-                        strAggSumAttributes = strAggSumAttributes + view.LogicalName + ":avg,";
+                    if (AggregateSum != null && AggregateSum.Contains(attribute))
+                        strAggSumAttributes = strAggSumAttributes + attribute.LogicalName + ":sum,";
+                    if (AggregateAvg != null && AggregateAvg.Contains(attribute))
+                        strAggSumAttributes = strAggSumAttributes + attribute.LogicalName + ":avg,";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_aggregatesum"] = strAggSumAttributes;
@@ -1665,13 +1665,13 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strAggSumAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
 
-                    if (AggregateSum != null && AggregateSum.Contains(view))
-                        strAggSumAttributes = strAggSumAttributes + view.LogicalName + ":sum,";
-                    if (AggregateAvg != null && AggregateAvg.Contains(view))
-                        strAggSumAttributes = strAggSumAttributes + view.LogicalName + ":avg,";
+                    if (AggregateSum != null && AggregateSum.Contains(attribute))
+                        strAggSumAttributes = strAggSumAttributes + attribute.LogicalName + ":sum,";
+                    if (AggregateAvg != null && AggregateAvg.Contains(attribute))
+                        strAggSumAttributes = strAggSumAttributes + attribute.LogicalName + ":avg,";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_aggregatesum"] = strAggSumAttributes;
@@ -1683,9 +1683,9 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strGroupAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    strGroupAttributes = strGroupAttributes + view.LogicalName + ",";
+                    strGroupAttributes = strGroupAttributes + attribute.LogicalName + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_grouponcolumn"] = strGroupAttributes;
@@ -1697,9 +1697,9 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strGroupAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    strGroupAttributes = strGroupAttributes + view.LogicalName + ",";
+                    strGroupAttributes = strGroupAttributes + attribute.LogicalName + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_grouponcolumn"] = strGroupAttributes;
@@ -1711,9 +1711,9 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strRequiredAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    strRequiredAttributes = strRequiredAttributes + view.LogicalName + ",";
+                    strRequiredAttributes = strRequiredAttributes + attribute.LogicalName + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_requiredfields"] = strRequiredAttributes;
@@ -1725,9 +1725,9 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strRequiredAttributes = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    strRequiredAttributes = strRequiredAttributes + view.LogicalName + ",";
+                    strRequiredAttributes = strRequiredAttributes + attribute.LogicalName + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_requiredfields"] = strRequiredAttributes;
@@ -1746,11 +1746,11 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strViewRelationShips = "";
-                foreach (FilterLookup view in (ObservableCollection<FilterLookup>)sender)
+                foreach (FilterLookup lookup in (ObservableCollection<FilterLookup>)sender)
                 {
                     // Format is "attr:dependent:relation:allow:rtype,", matching the five-part
                     // parse in FormSettings.
-                    strViewRelationShips = strViewRelationShips + view.AttributeName + ':' + view.DependentAttributeName + ":" + view.RelationName + ":" + view.AllowFiltering + ":" + view.RType + ",";
+                    strViewRelationShips = strViewRelationShips + lookup.AttributeName + ':' + lookup.DependentAttributeName + ":" + lookup.RelationName + ":" + lookup.AllowFiltering + ":" + lookup.RType + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_filterlookupids"] = strViewRelationShips;
@@ -1762,9 +1762,9 @@ namespace SuperGridSettings.ViewModel
             {
                 var record = SelectedSetting.Record;
                 string strViewRelationShips = "";
-                foreach (FilterLookup view in (ObservableCollection<FilterLookup>)sender)
+                foreach (FilterLookup lookup in (ObservableCollection<FilterLookup>)sender)
                 {
-                    strViewRelationShips = strViewRelationShips + view.AttributeName + ':' + view.DependentAttributeName + ":" + view.RelationName + ":" + view.AllowFiltering + ":" + view.RType + ",";
+                    strViewRelationShips = strViewRelationShips + lookup.AttributeName + ':' + lookup.DependentAttributeName + ":" + lookup.RelationName + ":" + lookup.AllowFiltering + ":" + lookup.RType + ",";
                 }
                 // Save Fiels to view it in Grid
                 record.Properties["lantebex_filterlookupids"] = strViewRelationShips;
@@ -1804,13 +1804,13 @@ namespace SuperGridSettings.ViewModel
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
                 var record = SelectedSetting.Record;
-                string viewsString = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                string strNonEditableAttributes = "";
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    viewsString = viewsString + view.LogicalName + ',';
+                    strNonEditableAttributes = strNonEditableAttributes + attribute.LogicalName + ',';
                 }
                 // Save Fiels to view it in Grid
-                record.Properties["lantebex_noneditableattributes"] = viewsString;
+                record.Properties["lantebex_noneditableattributes"] = strNonEditableAttributes;
 
 
             }
@@ -1818,13 +1818,13 @@ namespace SuperGridSettings.ViewModel
             if (e.Action == NotifyCollectionChangedAction.Remove)
             {
                 var record = SelectedSetting.Record;
-                string viewsString = "";
-                foreach (AttributeMetadata view in (ObservableCollection<AttributeMetadata>)sender)
+                string strNonEditableAttributes = "";
+                foreach (AttributeMetadata attribute in (ObservableCollection<AttributeMetadata>)sender)
                 {
-                    viewsString = viewsString + view.LogicalName + ',';
+                    strNonEditableAttributes = strNonEditableAttributes + attribute.LogicalName + ',';
                 }
                 // Save Fiels to view it in Grid
-                record.Properties["lantebex_noneditableattributes"] = viewsString;
+                record.Properties["lantebex_noneditableattributes"] = strNonEditableAttributes;
             }
         }
         #endregion

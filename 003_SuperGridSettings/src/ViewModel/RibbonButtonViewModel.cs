@@ -816,10 +816,10 @@ namespace SuperGridSettings.ViewModel
             SuperGridEntities.LoadCompleted -= exportSolutionRequestCompleted;
             // The Xrm object is read from the hosting page, so this step only works when the
             // control runs inside a CRM page that exposes Xrm.
-            dynamic test = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
-            dynamic clientName = test.GetProperty("ClientNames");
+            dynamic xrm = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
+            dynamic clientName = xrm.GetProperty("ClientNames");
             if (clientName == null)
-                clientName = test.GetProperty("ClientName");
+                clientName = xrm.GetProperty("ClientName");
             LoadingPanel = true;
             LoadingText = "Modifying the customizations,Please wait...";
 
