@@ -57,24 +57,24 @@ namespace SuperGridSettingsDownload
         /// </summary>
         static ServerUtility()
         {
-            ServerUtility.ServiceUrl = ServerUtility.GetServerUrl();
-            ServerUtility.EntityId = ServerUtility.GetID();
-            ServerUtility.UserId = ServerUtility.GetUserId();
+            ServiceUrl = GetServerUrl();
+            EntityId = GetID();
+            UserId = GetUserId();
         }
 
         private static string GetServerUrl()
         {
             String url = String.Empty;
-            var context = System.Windows.Browser.HtmlPage.Document.DocumentUri;
+            var documentUri = System.Windows.Browser.HtmlPage.Document.DocumentUri;
             // On a page whose address contains this host and port, the server address is left
             // empty.
-            if (!context.ToString().Contains("localhost:49701"))
+            if (!documentUri.ToString().Contains("localhost:49701"))
             {
                 url = GetServerUrlFromContext();
                 string org = GetOrganization();
                 if (!isIFDOROnline(org))
                 {
-                    return context.Scheme + "://" + context.Host + ":" + context.Port + "/" + org;
+                    return documentUri.Scheme + "://" + documentUri.Host + ":" + documentUri.Port + "/" + org;
                 }
                 else
                     return url;
@@ -141,19 +141,19 @@ namespace SuperGridSettingsDownload
         {
             try
             {
-                var context = HtmlPage.Document.DocumentUri;
-                if (context.Host.IndexOf(strOrgname) >= 0)
+                var documentUri = HtmlPage.Document.DocumentUri;
+                if (documentUri.Host.IndexOf(strOrgname) >= 0)
                 {
-                    int dotIndex = context.Host.IndexOf('.');
+                    int dotIndex = documentUri.Host.IndexOf('.');
                     // True when the org name is the first host label, for example host
                     // org1.example.com with org org1.
-                    if (dotIndex > 0 && context.Host.Substring(0, dotIndex).ToLower() == strOrgname.ToLower())
+                    if (dotIndex > 0 && documentUri.Host.Substring(0, dotIndex).ToLower() == strOrgname.ToLower())
                         return true;//root
                 }
 
                 // Also true when the org name is absent from the address. An empty org name yields
                 // false, because IndexOf of an empty string returns 0.
-                if (context.AbsoluteUri.IndexOf(strOrgname) == -1)
+                if (documentUri.AbsoluteUri.IndexOf(strOrgname) == -1)
                     return true;
 
                 return false;
@@ -174,8 +174,8 @@ namespace SuperGridSettingsDownload
                     throw new InvalidOperationException("IsParent \"Xrm.Page\" is null");
 
                 // Get page data.
-                ScriptObject oContext = (ScriptObject)oPage.GetProperty("data");
-                if (null == oContext)
+                ScriptObject oData = (ScriptObject)oPage.GetProperty("data");
+                if (null == oData)
                     throw new InvalidOperationException("IsParent \"Xrm.Page.context\" is null");
 
                 // Get entity object
@@ -226,9 +226,7 @@ namespace SuperGridSettingsDownload
                 ScriptObject oPage = oXrm == null ? null : (ScriptObject)oXrm.GetProperty("Page");
                 if (oPage != null)
                 {
-                    ScriptObject oElement = (ScriptObject)oPage.Invoke("getAttribute", ElementName);
-
-                    return oElement;
+                    return (ScriptObject)oPage.Invoke("getAttribute", ElementName);
                 }
             }
             return null;

@@ -164,11 +164,10 @@ namespace SuperGridSettingsDownload.ViewModel
             // throws here.
             Entities = new ObservableCollection<EntityMetadata>((IEnumerable<EntityMetadata>)((ExecuteCompletedEventArgs)e).Result["EntityMetadata"]);          
 
-            ObservableCollection<EntityMetadata> objs1 = Entities;
             // Keeps only entities valid for Advanced Find that have a non-empty user-localized
             // display name, sorted by that label. Entities without a label are dropped here, so
             // they can never match a record by metadata.
-            Entities = new ObservableCollection<EntityMetadata>(objs1.Where(a => a.IsValidForAdvancedFind == true && a.DisplayName.UserLocalizedLabel != null && a.DisplayName.UserLocalizedLabel.Label != string.Empty).OrderBy(c => c.DisplayName.UserLocalizedLabel.Label));
+            Entities = new ObservableCollection<EntityMetadata>(Entities.Where(a => a.IsValidForAdvancedFind == true && a.DisplayName.UserLocalizedLabel != null && a.DisplayName.UserLocalizedLabel.Label != string.Empty).OrderBy(c => c.DisplayName.UserLocalizedLabel.Label));
             ShowRetrievingIndicatort = false;
             // Records are fetched only after Entities is filtered, which keeps the lookup in
             // RetrExistingRecCompleted working on the final list.
@@ -243,11 +242,8 @@ namespace SuperGridSettingsDownload.ViewModel
             if (((EntityCollection)((ExecuteCompletedEventArgs)e).Result.Results[0].Value).Entities.Count > 0)
             {
                 int iRecLength = ((EntityCollection)((ExecuteCompletedEventArgs)e).Result.Results[0].Value).Entities.Count;
-                string[] s = new string[iRecLength];
-                string[] delId = new string[iRecLength];
 
                 bool[] isForMainGrid = new bool[iRecLength];
-                bool[] isForSubGrid = new bool[iRecLength];
                 bool[] isForWebCli = new bool[iRecLength];
                 EntityProperties = new List<EntityRibbon>();
 
@@ -257,32 +253,32 @@ namespace SuperGridSettingsDownload.ViewModel
                 ScriptObject scriptObject = (ScriptObject)HtmlPage.Window.GetProperty("Xrm");
 
                 // ClientNames is tried first. ClientName is the fallback when it is null or empty.
-                dynamic scText = ((dynamic)scriptObject).GetProperty("ClientNames");
-                if (scText == null || scText == "")
+                dynamic clientName = ((dynamic)scriptObject).GetProperty("ClientNames");
+                if (clientName == null || clientName == "")
                 {
-                    scText = ((dynamic)scriptObject).GetProperty("ClientName");
+                    clientName = ((dynamic)scriptObject).GetProperty("ClientName");
                 }
 
                 string mainGridConfigStr = "";
-                string subGridConfigStr = "";
+                string addRowConfigStr = "";
                 // The presence of a client name chooses the layout. With none, buttons go to the
                 // Collaborate group with no Sequence. With one, they go to the Management group
                 // with explicit Sequence values 21 and 22. The same condition later sets
                 // showTemplate.
-                if (scText == null)
+                if (clientName == null)
                 {
                     // {0} is a placeholder left in the Location and button Id. It is kept
                     // literally in the parsed XML, so it must survive XElement.Parse as plain
                     // text.
                     mainGridConfigStr = "<CustomAction Id=\"ProjectTemplateExport\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><ToggleButton Id=\"{0}supergridbtn\" Command=\"btnExport.Grid.Command\" QueryCommand=\"btnExport.Grid.Query\" LabelText=\"Super Grid\" Image16by16=\"$webresource:lantebex_SupergridBtnImg16X16\" Image32by32=\"$webresource:lantebex_SupergridBtnImg32X32\" ToolTipTitle=\"Show Super Grid\" ToolTipDescription=\"Show Super Grid\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
 
-                    subGridConfigStr = "<CustomAction Id=\"AddnewRowTempalte\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><Button Id=\"{0}addnewrowbtn\" Command=\"addnewrowbtn.Grid.Command\" LabelText=\"Add Row\" Image16by16=\"$webresource:lantebex_AddNewRowBtnImg16X16\" Image32by32=\"$webresource:lantebex_AddNewRowBtnImg32X32\" ToolTipTitle=\"Add New Row\" ToolTipDescription=\"Add New Row\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
+                    addRowConfigStr = "<CustomAction Id=\"AddnewRowTempalte\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Collaborate.Controls._children\"><CommandUIDefinition><Button Id=\"{0}addnewrowbtn\" Command=\"addnewrowbtn.Grid.Command\" LabelText=\"Add Row\" Image16by16=\"$webresource:lantebex_AddNewRowBtnImg16X16\" Image32by32=\"$webresource:lantebex_AddNewRowBtnImg32X32\" ToolTipTitle=\"Add New Row\" ToolTipDescription=\"Add New Row\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
                 }
                 else
                 {
                     mainGridConfigStr = "<CustomAction Id=\"ProjectTemplateExport\" Sequence=\"10\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Management.Controls._children\"><CommandUIDefinition><ToggleButton Id=\"{0}supergridbtn\" Command=\"btnExport.Grid.Command\" QueryCommand=\"btnExport.Grid.Query\" LabelText=\"Super Grid\" Image16by16=\"$webresource:lantebex_SupergridBtnImg16X16\" Image32by32=\"$webresource:lantebex_SupergridBtnImg32X32\" ToolTipTitle=\"Show Super Grid\" ToolTipDescription=\"Show Super Grid\" Sequence=\"21\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
 
-                    subGridConfigStr = "<CustomAction Id=\"AddnewRowTempalte\" Sequence=\"10\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Management.Controls._children\"><CommandUIDefinition><Button Id=\"{0}addnewrowbtn\" Command=\"addnewrowbtn.Grid.Command\" LabelText=\"Add Row\" Image16by16=\"$webresource:lantebex_AddNewRowBtnImg16X16\" Image32by32=\"$webresource:lantebex_AddNewRowBtnImg32X32\" ToolTipTitle=\"Add New Row\" ToolTipDescription=\"Add New Row\" Sequence=\"22\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
+                    addRowConfigStr = "<CustomAction Id=\"AddnewRowTempalte\" Sequence=\"10\" Location=\"Mscrm.HomepageGrid.{0}.MainTab.Management.Controls._children\"><CommandUIDefinition><Button Id=\"{0}addnewrowbtn\" Command=\"addnewrowbtn.Grid.Command\" LabelText=\"Add Row\" Image16by16=\"$webresource:lantebex_AddNewRowBtnImg16X16\" Image32by32=\"$webresource:lantebex_AddNewRowBtnImg32X32\" ToolTipTitle=\"Add New Row\" ToolTipDescription=\"Add New Row\" Sequence=\"22\" TemplateAlias=\"o1\" /></CommandUIDefinition></CustomAction>";
 
                 }
                 
@@ -325,25 +321,25 @@ namespace SuperGridSettingsDownload.ViewModel
                 // Each fragment is parsed once and the same XElement instances are added to every
                 // entity's lists. Changing one of these elements changes it for every entity.
                 XElement xGridBtn = XElement.Parse(mainGridConfigStr);
-                XElement xaddRowBtn = XElement.Parse(subGridConfigStr);
-                XElement xx = XElement.Parse(commandMainJavaScriptfunction);
-                XElement xy = XElement.Parse(queryMainJavaScriptfunction);
-                XElement xz = XElement.Parse(commandMainAddRow);
-                XElement xar = XElement.Parse(commandMainAddNewRowDis);
+                XElement xaddRowBtn = XElement.Parse(addRowConfigStr);
+                XElement xCommandMain = XElement.Parse(commandMainJavaScriptfunction);
+                XElement xQueryMain = XElement.Parse(queryMainJavaScriptfunction);
+                XElement xCommandMainAddRow = XElement.Parse(commandMainAddRow);
+                XElement xCommandMainAddRowDis = XElement.Parse(commandMainAddNewRowDis);
 
-                XElement xa = XElement.Parse(enableMainRule);
-                XElement xb = XElement.Parse(displayMainRuleString);
+                XElement xEnableMainRule = XElement.Parse(enableMainRule);
+                XElement xDisplayMainRule = XElement.Parse(displayMainRuleString);
 
                 //// Sub Grid
-                XElement xc = XElement.Parse(customActionSubGrid);
-                XElement xd = XElement.Parse(customActionAddRowSubGrid);
-                XElement xw = XElement.Parse(subGridCommandJavaScriptfunction);
-                XElement xf = XElement.Parse(subGridQueryJavaScriptfunction);
-                XElement xs = XElement.Parse(commandSubGridAddRow);
-                XElement xsr = XElement.Parse(commandSubGridAddRowDis);
+                XElement xSubGridBtn = XElement.Parse(customActionSubGrid);
+                XElement xSubGridAddRowBtn = XElement.Parse(customActionAddRowSubGrid);
+                XElement xCommandSubGrid = XElement.Parse(subGridCommandJavaScriptfunction);
+                XElement xQuerySubGrid = XElement.Parse(subGridQueryJavaScriptfunction);
+                XElement xCommandSubGridAddRow = XElement.Parse(commandSubGridAddRow);
+                XElement xCommandSubGridAddRowDis = XElement.Parse(commandSubGridAddRowDis);
 
-                XElement xe = XElement.Parse(subGridEnableRule);
-                XElement xg = XElement.Parse(subGridDisplayRuleString);
+                XElement xEnableSubGridRule = XElement.Parse(subGridEnableRule);
+                XElement xDisplaySubGridRule = XElement.Parse(subGridDisplayRuleString);
 
                 List<XElement> childNodes = new List<XElement>();
                 List<XElement> childNodesCommand = new List<XElement>();
@@ -370,7 +366,7 @@ namespace SuperGridSettingsDownload.ViewModel
                         Entity supergridRec = ((EntityCollection)((ExecuteCompletedEventArgs)e).Result.Results[0].Value).Entities[i];
                         // Matches the record's lantebex_name to an entity logical name without
                         // regard to case. For example, "Account" matches logical name "account".
-                        ObservableCollection<EntityMetadata> entitiesData = new ObservableCollection<EntityMetadata>(Entities.Where(a => a.LogicalName.ToString().ToLower() == supergridRec["lantebex_name"].ToString().ToLower()));
+                        ObservableCollection<EntityMetadata> entitiesData = new ObservableCollection<EntityMetadata>(Entities.Where(a => a.LogicalName.ToLower() == supergridRec["lantebex_name"].ToString().ToLower()));
                         EntityRibbon entityRibbonObj = new EntityRibbon();
 
                        
@@ -406,34 +402,34 @@ namespace SuperGridSettingsDownload.ViewModel
                         {
                             childNodes.Add(xGridBtn);
                             childNodes.Add(xaddRowBtn);
-                            childNodesCommand.Add(xx);
-                            childNodesCommand.Add(xy);
+                            childNodesCommand.Add(xCommandMain);
+                            childNodesCommand.Add(xQueryMain);
                             // The add-row command that references the display rule is paired with
                             // adding that rule, so references and definitions stay consistent.
                             if (isForMainGrid[i] || isForWebCli[i])
-                                childNodesCommand.Add(xar);
+                                childNodesCommand.Add(xCommandMainAddRowDis);
                             else
-                                childNodesCommand.Add(xz);
-                            childNodesRule.Add(xa);
+                                childNodesCommand.Add(xCommandMainAddRow);
+                            childNodesRule.Add(xEnableMainRule);
                             if (isForMainGrid[i] || isForWebCli[i])
-                                childNodesDisplayRule.Add(xb);
+                                childNodesDisplayRule.Add(xDisplayMainRule);
                         }
                         // The sub-grid block mirrors the main-grid block with the sg-prefixed Ids.
                         // An entity with both flags gets both sets, and one with neither gets
                         // empty lists.
                         if (entityRibbonObj.Subgrid == true)
                         {
-                            childNodes.Add(xc);
-                            childNodes.Add(xd);
-                            childNodesCommand.Add(xw);
-                            childNodesCommand.Add(xf);
+                            childNodes.Add(xSubGridBtn);
+                            childNodes.Add(xSubGridAddRowBtn);
+                            childNodesCommand.Add(xCommandSubGrid);
+                            childNodesCommand.Add(xQuerySubGrid);
                             if (isForMainGrid[i] || isForWebCli[i])
-                                childNodesCommand.Add(xsr);
+                                childNodesCommand.Add(xCommandSubGridAddRowDis);
                             else
-                                childNodesCommand.Add(xs);
-                            childNodesRule.Add(xe);
+                                childNodesCommand.Add(xCommandSubGridAddRow);
+                            childNodesRule.Add(xEnableSubGridRule);
                             if (isForMainGrid[i] || isForWebCli[i])
-                                childNodesDisplayRule.Add(xg);
+                                childNodesDisplayRule.Add(xDisplaySubGridRule);
 
                         }
 
@@ -454,7 +450,7 @@ namespace SuperGridSettingsDownload.ViewModel
                 bool showTemplate = false;
                 // Uses the same test as the layout choice above, so the template flag always
                 // agrees with the Management-group layout.
-                if (scText != null)
+                if (clientName != null)
                     showTemplate = true;
 
                 // All ribbons are exported in one call, producing a single solution named
