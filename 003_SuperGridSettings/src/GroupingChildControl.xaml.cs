@@ -26,7 +26,7 @@ namespace SuperGridSettings
             {
                 if (!objSettingsViewModel.SelectedSetting.GroupAttributeMetadata.Contains(attribute))
                 {
-                    objSettingsViewModel.SelectedSetting.GroupAttributeMetadata.Add(attribute as LANTEBEX.CRM.OrionService.AttributeMetadata);
+                    objSettingsViewModel.SelectedSetting.GroupAttributeMetadata.Add(attribute);
                 }
             }        
             this.DialogResult = true;

@@ -31,14 +31,14 @@ namespace SuperGridSettings
              var vm = new ViewModelLocator().SGridSeetingviewModel;
              // The selection is copied first, so removing items cannot change the collection that
              // is being enumerated.
-             List<AttributeMetadata> tempnoresup = new List<AttributeMetadata>();
+             List<AttributeMetadata> selectedAttributes = new List<AttributeMetadata>();
              foreach (AttributeMetadata selectitem in listBox1.SelectedItems)
              {
-                 tempnoresup.Add(selectitem);  
+                 selectedAttributes.Add(selectitem);  
              }
              if (vm.SelectedSetting !=null)
              {
-                 foreach (AttributeMetadata item in tempnoresup)
+                 foreach (AttributeMetadata item in selectedAttributes)
                  {
                      vm.SelectedSetting.NonEdiatableAttributesMetadata.Remove(item);
                  }
@@ -126,7 +126,7 @@ namespace SuperGridSettings
 
             List<EntityMetadata> filteredentity = new List<EntityMetadata>();
             // Entities whose object type code appears in this list are left out of the add list.
-            List<string> supportedSystemEntityTypeCodes = new List<string>()
+            List<string> unwantedEntities = new List<string>()
             {
                 "127",
                 "4402",
@@ -144,7 +144,7 @@ namespace SuperGridSettings
             };
 
             // Entities with these logical names are also left out.
-            List<string> blockedSystemEntityTypeCodes = new List<string>()
+            List<string> unwantedEntitiesLogicalName = new List<string>()
             {
                 "kbarticle",
                 "contracttemplate",
@@ -183,8 +183,8 @@ namespace SuperGridSettings
                     )
                     && item.IsCustomizable.Value 
                     && item.IsValidForAdvancedFind.Value
-                    && !supportedSystemEntityTypeCodes.Contains((item.ObjectTypeCode).Value.ToString())
-                    && !blockedSystemEntityTypeCodes.Contains((item.LogicalName).ToString())))
+                    && !unwantedEntities.Contains((item.ObjectTypeCode).Value.ToString())
+                    && !unwantedEntitiesLogicalName.Contains((item.LogicalName).ToString())))
                 {
                     continue;
                 }
@@ -344,14 +344,14 @@ namespace SuperGridSettings
         private void buttonr2_Click(object sender, RoutedEventArgs e)
         {
             var vm = new ViewModelLocator().SGridSeetingviewModel;
-            List<AttributeMetadata> tempnoresup = new List<AttributeMetadata>();
+            List<AttributeMetadata> selectedAttributes = new List<AttributeMetadata>();
             foreach (AttributeMetadata selectitem in listBoxr.SelectedItems)
             {
-                tempnoresup.Add(selectitem);
+                selectedAttributes.Add(selectitem);
             }
             if (vm.SelectedSetting != null)
             {
-                foreach (AttributeMetadata item in tempnoresup)
+                foreach (AttributeMetadata item in selectedAttributes)
                 {
                     vm.SelectedSetting.RequiredFieldAttributeMetadata.Remove(item);
                 }
@@ -365,14 +365,14 @@ namespace SuperGridSettings
         private void RemoveAggregateSumField_Click(object sender, RoutedEventArgs e)
         {
             var vm = new ViewModelLocator().SGridSeetingviewModel;
-            List<AttributeMetadata> tempnoresup = new List<AttributeMetadata>();
+            List<AttributeMetadata> selectedAttributes = new List<AttributeMetadata>();
             foreach (AttributeMetadata selectitem in aggsumlistbox.SelectedItems)
             {
-                tempnoresup.Add(selectitem);
+                selectedAttributes.Add(selectitem);
             }
             if (vm.SelectedSetting != null)
             {
-                foreach (AttributeMetadata item in tempnoresup)
+                foreach (AttributeMetadata item in selectedAttributes)
                 {
                     vm.SelectedSetting.AggregateSumAttributeMetadata.Remove(item);
                 }
@@ -386,14 +386,14 @@ namespace SuperGridSettings
         private void RemoveGroupField_Click(object sender, RoutedEventArgs e)
         {
             var vm = new ViewModelLocator().SGridSeetingviewModel;
-            List<AttributeMetadata> tempnoresup = new List<AttributeMetadata>();
+            List<AttributeMetadata> selectedAttributes = new List<AttributeMetadata>();
             foreach (AttributeMetadata selectitem in Groupinglistbox.SelectedItems)
             {
-                tempnoresup.Add(selectitem);
+                selectedAttributes.Add(selectitem);
             }
             if (vm.SelectedSetting != null)
             {
-                foreach (AttributeMetadata item in tempnoresup)
+                foreach (AttributeMetadata item in selectedAttributes)
                 {
                     vm.SelectedSetting.GroupAttributeMetadata.Remove(item);
                 }

@@ -192,9 +192,9 @@ namespace SGridApp
                         "IsParent \"Xrm.Page.context\" is null");
                 }
 
-                String userid = (string)_entity.Invoke("getId");
-                if (!string.IsNullOrEmpty(userid))
-                    return new Guid(userid);
+                String recordId = (string)_entity.Invoke("getId");
+                if (!string.IsNullOrEmpty(recordId))
+                    return new Guid(recordId);
                 else
                     return Guid.Empty;
             }
@@ -233,8 +233,7 @@ namespace SGridApp
                 ScriptObject page = xrm == null ? null : (ScriptObject)xrm.GetProperty("Page");
                 if (page != null)
                 {
-                    var attribute = (ScriptObject)page.Invoke("getAttribute", ElementName);
-                    return attribute;
+                    return (ScriptObject)page.Invoke("getAttribute", ElementName);
                 }
             }
 
@@ -257,12 +256,12 @@ namespace SGridApp
         /// </summary>
         public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> Collection)
         {
-            var Object = new ObservableCollection<T>();
+            var newCollection = new ObservableCollection<T>();
             foreach (var item in Collection)
             {
-                Object.Add(item);
+                newCollection.Add(item);
             }
-            return Object;
+            return newCollection;
         }
     }
 }
