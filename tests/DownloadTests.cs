@@ -27,7 +27,6 @@ namespace LANTEBEX.Tests
             Server.Store.Create(setting);
         }
 
-        // D1
         [Fact]
         public void AtStartTheRibbonSolutionIsBuiltForEveryStoredSetting()
         {
@@ -53,7 +52,6 @@ namespace LANTEBEX.Tests
             Assert.True(Model.ShowDataSettingCompletedIndicatort);
         }
 
-        // D2
         [Fact]
         public void SaveWritesTheSolutionToThePickedFileAndACancelWritesNothing()
         {

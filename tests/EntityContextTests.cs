@@ -63,7 +63,6 @@ namespace LANTEBEX.Tests
             return context.RecordDescriptors.Single(d => d.Record == record).Entity;
         }
 
-        // C1
         [Fact]
         public void SaveChangesSendsCreatesUpdatesAndDeletesAndCopiesCreatedIdsBack()
         {
@@ -133,7 +132,7 @@ namespace LANTEBEX.Tests
             return value == null ? null : Convert.ToString(value is Money money ? money.Value : value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        // C2: one row per attribute-type rule of record_PropertyChanging
+        // One row per attribute-type rule of record_PropertyChanging
         [Theory]
         [InlineData("numberofemployees", "1000001", "250", "250")]
         [InlineData("exchangerate", "100.5", "2.5", "2.5")]
@@ -195,7 +194,6 @@ namespace LANTEBEX.Tests
             Assert.Equal(4, ((OptionSetValue)Pending(record)["industrycode"]).Value);
         }
 
-        // C3
         [Fact]
         public void QueriesLoadTheEntityMetadataFirst()
         {
@@ -260,7 +258,6 @@ namespace LANTEBEX.Tests
             Assert.Equal("Added", reloaded.Single()["name"]);
         }
 
-        // C4
         [Fact]
         public void EntityMetadataIsMergedFromAttributesAndRelationshipsAndCachedOnce()
         {

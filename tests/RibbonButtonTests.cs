@@ -48,7 +48,6 @@ namespace LANTEBEX.Tests
             Ui(() => { picker.textBox1.Text = value; picker.OKButton.RaiseClick(); });
         }
 
-        // S8
         [Fact]
         public void AddingButtonsImportsTheRibbonAndSavesANewSetting()
         {
@@ -122,7 +121,6 @@ namespace LANTEBEX.Tests
             Assert.Equal(2, Ui(() => reloads));
         }
 
-        // S9
         [Fact]
         public void UpdatingTheSelectedSettingSavesItAndImportsTheRibbonAgain()
         {
@@ -156,7 +154,6 @@ namespace LANTEBEX.Tests
             Assert.Contains(Rvm.Entities, e => e.LogicalName == "account");
         }
 
-        // S10
         [Fact]
         public void HooksAreAddedAndRemovedInTheTextAndTheViewModel()
         {

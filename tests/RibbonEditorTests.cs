@@ -54,7 +54,6 @@ namespace LANTEBEX.Tests
             return Server.Store.Rows("solution").Where(s => (string)s["uniquename"] == "SGRibbonSolution").ToList();
         }
 
-        // R1
         [Fact]
         public void ExportBuildsASolutionPackageWithTheRibbonOfEachEntity()
         {
@@ -88,7 +87,6 @@ namespace LANTEBEX.Tests
             Assert.Null(solution.Root.Attribute("SolutionPackageVersion"));
         }
 
-        // R2
         [Fact]
         public void ImportReplacesTheExistingRibbonSolutionAndAnswersTheCaller()
         {
@@ -113,7 +111,6 @@ namespace LANTEBEX.Tests
             Assert.Empty(Solutions());
         }
 
-        // R3
         [Fact]
         public void TheArrayImportKeepsEachEntitysPartsByIdAndGrid()
         {
@@ -144,7 +141,7 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "SGridsgDisableGridbtnDR" }, contact.Descendants("DisplayRule").Select(c => (string)c.Attribute("Id")));
         }
 
-        // R1, R2, R3: an entity met again after another one keeps its ribbon in its own Entity
+        // An entity met again after another one keeps its ribbon in its own Entity
         [Fact]
         public void AnEntityListedAgainGetsItsRibbonInItsOwnEntity()
         {
@@ -163,7 +160,7 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "contactsupergridbtn" }, Actions(Server.Store.Customizations("SGRibbonSolution"), "contact"));
         }
 
-        // R4: an online (IFD) page, whose host starts with the organization name
+        // An online (IFD) page, whose host starts with the organization name
         [Fact]
         public void ServerUtilityReadsTheHostPageAndOpensRecords()
         {

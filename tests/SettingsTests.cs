@@ -83,7 +83,6 @@ namespace LANTEBEX.Tests
             return Stored(entity)[attribute];
         }
 
-        // S1
         [Fact]
         public void AtStartEveryStoredSettingIsShownWithItsListsParsed()
         {
@@ -109,7 +108,6 @@ namespace LANTEBEX.Tests
             Assert.True(Vm.IsEnableNew);
         }
 
-        // S2
         [Fact]
         public void SelectingASettingPreparesTheListsOfItsEntity()
         {
@@ -130,7 +128,6 @@ namespace LANTEBEX.Tests
             Assert.Equal(new[] { "account_primary_contact" }, Vm.AttributeRelationShipCollection.Select(r => r.SchemaName));
         }
 
-        // S3
         [Fact]
         public void ANewSettingIsCreatedOnSaveWithWhatWasPickedOnIt()
         {
@@ -173,7 +170,7 @@ namespace LANTEBEX.Tests
             Assert.True(Vm.ShowRefresh);
         }
 
-        // S3, S6: another user has deleted the setting on the server meanwhile
+        // Another user has deleted the setting on the server meanwhile
         [Fact]
         public void ASaveOrDeleteTheServerRejectsIsShownAsAFailure()
         {
@@ -193,7 +190,6 @@ namespace LANTEBEX.Tests
             Assert.Contains(account, Vm.DisaplaySettings);
         }
 
-        // S4
         [Fact]
         public void TheAttributeDialogsWriteTheirFields()
         {
@@ -303,7 +299,6 @@ namespace LANTEBEX.Tests
             Assert.Empty(ChildWindow.OpenWindows);
         }
 
-        // S5
         [Fact]
         public void RemoveTakesTheSelectedFieldsOutAndWithoutASettingAsksForOne()
         {
@@ -319,7 +314,6 @@ namespace LANTEBEX.Tests
             Assert.Equal("", Saved("account", "lantebex_noneditableattributes"));
         }
 
-        // S6
         [Fact]
         public void DeleteRemovesTheSettingOnTheServer()
         {
@@ -333,7 +327,6 @@ namespace LANTEBEX.Tests
             Assert.Empty(Vm.DisaplaySettings);
         }
 
-        // S7
         [Fact]
         public void RefreshFormsTheSettingsAgainAfterASave()
         {
@@ -352,7 +345,6 @@ namespace LANTEBEX.Tests
             Assert.False(Vm.ShowRefresh);
         }
 
-        // S11
         [Fact]
         public void WithAnEditableGridProLicenceNewSettingsStopAtTwo()
         {
@@ -365,7 +357,7 @@ namespace LANTEBEX.Tests
             Assert.False(Vm.IsEnableNew);
         }
 
-        // S4: the filter lookup names shown for a setting
+        // The filter lookup names shown for a setting
         [Fact]
         public void AFilterLookupWhoseFieldIsNotInTheMetadataShowsNoName()
         {
